@@ -1,0 +1,55 @@
+using UnityEngine;
+
+
+public class CameraCollision : MonoBehaviour
+{
+	public UnityStandardAssets.Utility.SmoothFollow CameraSmoothFollow;
+	private bool moveCamera;
+
+	private float SetPosition;
+
+
+	// Use this for initialization
+	void Start ()
+	{
+		SetPosition = CameraSmoothFollow.distance;
+		moveCamera = false;
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.gameObject.tag == "Ground")
+		{
+			SetPosition = 3f;
+			moveCamera = true;
+			// Movement toward the target stops after 10 seconds even while the ground is still
+			// touched.
+			Invoke("resetMoveCamera", 10.0f);
+		}
+	}
+
+	void OnTriggerExit(Collider other)
+	{
+		if (other.gameObject.tag == "Ground")
+		{
+			SetPosition = 8f;
+			moveCamera = false;
+		}
+	}
+
+	void resetMoveCamera()
+	{
+		moveCamera = false;
+	}
+
+	// Update is called once per frame
+	void Update ()
+	{
+		if (moveCamera)
+		{
+	        // Closes about deltaTime of the remaining gap per frame: at 60 fps, distance 8 moves
+	        // to about 7.92 toward 3.
+	        CameraSmoothFollow.distance = Mathf.Lerp(CameraSmoothFollow.distance, SetPosition, Time.deltaTime * 1f);
+		}
+	}
+}

@@ -1,0 +1,113 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Tab switcher for the info pages. It swaps each tab button between its selected and unselected
+/// sprite.
+/// </summary>
+public class InfoMenu : MonoBehaviour
+{
+	public GameObject General;
+	public GameObject Controls;
+
+	public GameObject Upgrades;
+	public GameObject Bonding;
+	public GameObject Breeding;
+
+	public Button[] MenuButtons;
+	public Sprite[] UnSelected;
+	public Sprite[] Selected;
+
+	public void Start ()
+	{
+		// Opens on the General tab every time the menu starts.
+		OnButtonPress ("General");
+	}
+	public void OnButtonPress (string ButtonID)
+	{
+		SingletonForScripts<SoundManager>.Instance.playGameEffectSound ("Click");
+		ResetAll ();
+		switch (ButtonID) {
+		case "General":
+			General.SetActive (true);
+			setSelectedImage ("General");
+			break;
+		case "Controls":
+			Controls.SetActive(true);
+			setSelectedImage("Controls");
+			break;
+		case "Upgrades":
+			Upgrades.SetActive (true);
+			setSelectedImage ("Upgrades");
+
+			break;
+		case "Bonding":
+			Bonding.SetActive (true);
+			setSelectedImage ("Bonding");
+
+			break;
+		case "Breeding":
+			Breeding.SetActive (true);
+			setSelectedImage ("Breeding");
+
+			break;
+		default:
+			break;
+
+		}
+	}
+
+	void setSelectedImage (string name)
+	{
+		// Finds the button by a substring of its name, so the first button whose name contains the
+		// tab id gets the selected sprite.
+		foreach (Button MenuButtons in MenuButtons) {
+			if (MenuButtons.name.Contains (name)) {
+				MenuButtons.GetComponent<Image> ().sprite = GetSelectedSpriteByName (name);
+				break;
+			}
+		}
+			
+	}
+
+	/// <summary>
+	/// Matches by substring and returns null when no sprite name contains the given name, which
+	/// leaves the button image blank.
+	/// </summary>
+	Sprite GetUnSelectedSpriteByName (string name)
+	{
+		foreach (Sprite UnSelected in UnSelected) {
+			if (UnSelected.name.Contains (name)) {
+				return UnSelected;
+			}
+		}
+		return null;
+	}
+
+	Sprite GetSelectedSpriteByName (string name)
+	{
+		foreach (Sprite Selected in Selected) {
+			if (Selected.name.Contains (name)) {
+				
+				return Selected;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Only General, Bonding and Breeding are hidden here, so Controls and Upgrades stay visible
+	/// once they have been opened.
+	/// </summary>
+	void ResetAll ()
+	{
+		foreach (Button MenuButtons in MenuButtons) {
+			MenuButtons.GetComponent<Image> ().sprite = GetUnSelectedSpriteByName (MenuButtons.name);
+		}
+
+		General.SetActive (false);
+		Bonding.SetActive (false);
+		Breeding.SetActive (false);
+
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+[AddComponentMenu("MiniMap/Map arrow")]
+public class MapArrow : MonoBehaviour
+{
+    private RectTransform _arrowRect;
+
+    public RectTransform ArrowRect
+    {
+        get
+        {
+            if (!_arrowRect)
+            {
+                _arrowRect = GetComponent<RectTransform>();
+                if(!_arrowRect){Debug.LogError("RectTransform not found. MapArrow script must by attached to an Image.");}
+            }
+            return _arrowRect;
+        }
+    }
+
+    /// <summary>
+    /// Sets world rotation, so any rotation of the parent map does not add to the arrow's turn.
+    /// </summary>
+    public void rotate(Quaternion quat)
+    {
+        ArrowRect.rotation = quat;
+    }
+}

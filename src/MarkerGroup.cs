@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[AddComponentMenu("MiniMap/Marker Group")]
+[RequireComponent(typeof (RectTransform))]
+public class MarkerGroup : MonoBehaviour
+{
+    private RectTransform _rectTransform;
+
+    public RectTransform MarkerGroupRect
+    {
+        get
+        {
+            // Looked up once and cached; RequireComponent keeps the component present on this
+            // object.
+            if (!_rectTransform) { _rectTransform = GetComponent<RectTransform>(); }
+            return _rectTransform;
+        }
+    }
+
+}

@@ -1,0 +1,287 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityStandardAssets.Utility;
+using Smart.People.Lib;
+using System;
+
+/// <summary>
+/// Keeps the pack record and spawns the player, its partners and cubs at scene start.
+/// </summary>
+public class PlyerSaveData : MonoBehaviour {
+	
+	/// <summary>
+	/// Keys are "1","2",...; each value is "ID|Name|Gender|Position|Color". Key "1" is always the
+	/// active player.
+	/// </summary>
+	public Hashtable PlayerRecord = new Hashtable();
+	public Transform PlayerStartPosition;
+    public GameObject AllAnimals;
+    public GameObject tutorialAnimals;
+	public string RecordString;
+	
+	private GameObject temp;
+	private int count;
+	private Controller tempClass = new Controller();
+	private string Name;
+	private string ID;
+	public List<GameObject> Pride;
+
+
+	  
+	void Start(){
+		UserPrefs.Load ();
+		if(!UserPrefs.FirstTimeGameRun)
+		{
+			 
+			// The flag is saved 2s later, so quitting sooner makes the next start repeat first-run
+			// setup.
+			Invoke("SaveFirstRun", 2f);
+			 
+			Name = Constants.Main_Lion_Names[0];//Only for first  time no code for genders
+			count = PlayerRecord.Count;
+			temp = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopardPlayer"),PlayerStartPosition.position, PlayerStartPosition.rotation);
+			// The ID is the name plus 1 to 14, because the int overload of Random.Range excludes
+			// the upper bound.
+			ID = Name + UnityEngine.Random.Range(1,15);
+			tempClass.DataKey = ID;
+			RecordString = ID + "|" + Name + "|M|" + PlayerStartPosition.position + "|" + temp.transform.FindChild("LeopardMesh").GetComponentInChildren<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
+			// count is taken before ++, so with an empty table the first entry gets key "1".
+			PlayerRecord.Add((++count).ToString(),RecordString);
+			SaveRecord();
+			
+			tempClass = temp.GetComponent<Controller>();
+			tempClass.Data = RecordString;
+			tempClass.SetData();
+			Camera.main.GetComponent<SmoothFollow>().target = temp.transform.FindChild("FollowTarget").transform;
+		}
+		else
+			LoadRecord();
+		 
+		 
+		SingletonForScripts<QuestManager>.Instance.setQuest();
+		SingletonForScripts<GameManager>.Instance.LoadDataAfterUserPrefLoad();
+		if(UserPrefs.IsTutorialFinished)
+		{
+			if(GameObject.FindWithTag("TutorialManager")) {GameObject.FindWithTag("TutorialManager").transform.parent.gameObject.SetActive(false);}
+			AllAnimals.SetActive(true);
+		}
+		else
+		{
+			tutorialAnimals.SetActive(true);
+		}
+		
+		
+		
+		SingletonForScripts<GameManager>.Instance.SpecialAttackButtons();
+		SingletonForScripts<UIReferenceManager>.Instance.HideHud();
+		StartCoroutine(ShowQuestPanel());
+
+        // From level 6 a single ungrown cub turns into a partner; ActiveCubAsPartner clears hasCub
+        // so this happens once.
+        if (UserPrefs.CurrentLevel >= 6 && UserPrefs.hasCub && !UserPrefs.isGrownCubUp)
+        {
+            ActiveCubAsPartner();
+        }
+        else
+        {
+            ActiveCub();
+        }
+		SingletonForScripts<QualitySetting>.Instance.Start();
+		SingletonForScripts<GameManager>.Instance.SetGameState(GameManager.GameState.GamePlay);
+		// SetPride runs after all spawning, so it finds the partners created above.
+		SetPride();
+		SingletonForScripts<GAManager>.Instance.LogDesignEvent("GamePlay:Start");
+		
+	}
+
+	public void SaveFirstRun(){
+		UserPrefs.FirstTimeGameRun = true;
+		UserPrefs.Save ();
+	}
+
+	public void LoadControlTutorial(){
+		StartCoroutine(startTutorialWithdelay());
+		
+	}
+	
+	IEnumerator ShowQuestPanel()
+	{
+		yield return new WaitForSeconds(3f);
+		SingletonForScripts<UIReferenceManager>.Instance.ShowQuest();
+	}
+	
+	IEnumerator startTutorialWithdelay()
+	{
+		
+		SingletonForScripts<UIReferenceManager>.Instance.HideHud();
+		if(!UserPrefs.IsTutorialFinished && !UserPrefs.JoyStickTutorial)
+		{
+			GameObject.FindWithTag("TutorialManager").GetComponent<TutorialManager>().Tutorial= TutorialManager.TutorialState.JoyStick;
+			GameObject.FindWithTag("TutorialManager").GetComponent<TutorialManager>().ShowTutorialData();
+			SingletonForScripts<UIReferenceManager>.Instance.ShowHud();
+		}
+		else if (!UserPrefs.IsTutorialFinished)
+		{
+			GameObject.FindWithTag("LevelManager").GetComponent<QuestManager>().questStat.LoadTutorial();
+			SingletonForScripts<UIReferenceManager>.Instance.ShowHud();
+		}
+		
+		yield return new WaitForSeconds(0.1f);
+		Debug.Log("SHow hud and inside tutorial part");
+		
+		
+	}
+	
+	
+	
+	
+	
+	/// <summary>
+	/// Updates the entry whose ID field contains ID, or else appends one under the key Count+1.
+	/// </summary>
+	public void SaveUnit(string ID,string Name,string Gender,Vector3 StartPosition,string tintColor)
+	{
+		Debug.Log ("Start position is : " + StartPosition);
+		count = PlayerRecord.Count;
+		RecordString = ID + "|" + Name + "|" + Gender +"|" + StartPosition.ToString() +"|" + tintColor;
+		for (int i = 0; i < count; i++) {
+			// Contains is a substring test, so an ID that is a prefix of another ID can match the
+			// wrong entry.
+			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0].Contains(ID))
+			{
+				Debug.Log("This id is there : " + ID);
+				PlayerRecord[(i+1).ToString()] = RecordString;
+				SaveRecord();
+				return;
+			}
+		}
+
+		// Keys are Count+1, so after a removal this can reuse a key that is still taken and Add
+		// throws.
+		PlayerRecord.Add((++count).ToString(),RecordString);
+		SingletonForScripts<GAManager>.Instance.LogDesignEvent("GamePlay:Pride " + count);
+		SaveRecord();
+		
+	}
+	
+	/// <summary>
+	/// Removal leaves a gap in the keys; the loaders skip null entries, but a loop bound of Count
+	/// misses the last key.
+	/// </summary>
+	public void RemoveUnit(string ID)
+	{
+		count = PlayerRecord.Count;
+		for (int i = 0; i < count; i++) {
+			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0].Contains(ID))
+			{
+				Debug.Log("This id is there : " + ID);
+				PlayerRecord.Remove((i+1).ToString());
+				SaveRecord();
+				return;
+			}
+
+		}
+	}
+
+    public void ActiveCub()
+    {
+        if (UserPrefs.hasCub)
+        {
+            Instantiate(Resources.Load("WolfPrefabsRagdoll/Cub"), GameObject.Find("Cub Area").transform.position, Quaternion.identity);
+        }
+    }
+     
+     public void ActiveCubAsPartner(){
+        UserPrefs.hasCub = false;
+        UserPrefs.isGrownCubUp = true;
+        GameObject cub = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopard_Player_Partner"), GameObject.FindWithTag("Player").transform.position + new Vector3(15,0,-15), Quaternion.identity);
+        cub.GetComponent<Controller>().Name = Constants.Lion_Names[UnityEngine.Random.Range(0,Constants.Lion_Names.Length)];
+        cub.gameObject.name = cub.GetComponent<Controller>().Name;
+        UserPrefs.Save();
+     }
+    
+	
+	public void SaveRecord()
+	{
+		UserPrefs.PlayerRecord = PlayerRecord;
+		UserPrefs.Save ();
+	}
+	
+	public void LoadRecord()
+	{
+		UserPrefs.Load ();
+		PlayerRecord = new Hashtable();
+		PlayerRecord = UserPrefs.PlayerRecord;
+		
+		// Entry "1" becomes the camera-followed player; later entries become partners by the
+		// gender field.
+		for (int i = 0; i < PlayerRecord.Count; i++) 
+		{
+			if(i==0){
+				temp = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopardPlayer"),PlayerStartPosition.position, PlayerStartPosition.rotation);
+				tempClass = temp.GetComponent<Controller>();
+				tempClass.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
+				tempClass.Data = PlayerRecord[(i+1).ToString()].ToString();
+				tempClass.SetData();
+				Camera.main.GetComponent<SmoothFollow>().target =temp.transform.FindChild("FollowTarget").transform;
+			}
+			else {
+				if(PlayerRecord[(i+1).ToString()]== null)continue;
+				if(PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[2] == "M")
+				{
+					temp = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopard_Player_Partner"),new Vector3(0,0,0), Quaternion.identity);
+					tempClass = temp.GetComponent<Controller>();
+					tempClass.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
+					tempClass.Data = PlayerRecord[(i+1).ToString()].ToString();
+					
+					tempClass.SetData();
+				}
+				if(PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[2] == "F")
+				{
+					temp = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopard_Player_Partner"),new Vector3(0,0,0), Quaternion.identity);
+					tempClass = temp.GetComponent<Controller>();
+					tempClass.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
+					tempClass.Data = PlayerRecord[(i+1).ToString()].ToString();
+					
+					tempClass.SetData();
+				}
+				
+				// Toggling the agent off and on puts the partner back on the NavMesh after it is
+				// spawned at the origin.
+				temp.gameObject.tag = "PlayerPartner";
+				temp.GetComponent<NavMeshAgent>().enabled = false;
+				temp.GetComponent<NavMeshAgent>().enabled = true;
+			}
+			//setting clan data from previous user pref
+			UserPrefs.ClanMemberStat[i].MemberID = tempClass.DataKey;
+			
+		}
+		
+		//Handling of kids
+		for(int i=0;i<UserPrefs.Kids;i++)
+		{
+			// Kids with isGrown of 2 or more spawn grown, at a random x offset of 5 to 14 from Cub
+			// Area.
+			if(UserPrefs.KidStat[i].isGrown >= 2)
+			Instantiate(Resources.Load("WolfPrefabsRagdoll/CubGrown"),GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity);
+			else 
+			Instantiate(Resources.Load("WolfPrefabsRagdoll/Cub"), GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity);
+		}
+		
+		 
+		
+	}
+
+	public void SetPride()
+	{
+		Pride = new List<GameObject> ();
+		//check active player
+		Pride.Add(GameObject.FindWithTag ("Player"));
+
+		GameObject[] Clan = GameObject.FindGameObjectsWithTag ("PlayerPartner");
+		foreach(GameObject Member in Clan)
+			Pride.Add (Member);
+
+	}
+}
