@@ -247,7 +247,7 @@ public class ClanMemberInfo : MonoBehaviour
                         LocalNotification.SendNotification(index, TimeSpan.FromHours(2), "Congratulations!", "Aahhaa, You got a kid. Go help him to grow.");
                         UserPrefs.ClanMemberStat[index].isSendingNotification = true;
 
-                        SingletonForScripts<QuestManager>.Instance.CheckCompletedActivity("Clan", "Birth");
+                        SingletonForScripts<QuestManager>.Instance.CheckCompletedActivity("Clan", "Hatch");
                     }
                     else
                     {

@@ -37,6 +37,8 @@ public class FoodStorage : MonoBehaviour {
 	void OnEnable(){
 
 		gameObject.transform.localScale = new Vector3(0,0,0);
+		ActivePlayer = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerStatsSystem>();
+		StorageBar.CurrentVolume = storedFood = UserPrefs.StoredFood;
 		// While an activity runs, the time this panel is open is added to ActivityTimer in
 		// OnDisable.
 		if(UserPrefs.InProcess) UserPrefs.SkipTime = System.DateTime.Now;
@@ -120,8 +122,6 @@ public class FoodStorage : MonoBehaviour {
 				// Refill needs a gem and room in the store; either failure shows the gems message.
 				if(UserPrefs.Gems >= gem &&  storedFood < storageCapacity)
 				{	UserPrefs.Gems -= gem;
-					// ActivePlayer is never assigned here, so the Eat case depends on it being set
-					// before use.
 					UserPrefs.StoredFood = storedFood = storageCapacity;
 					SetStorageCapacity();
 				}

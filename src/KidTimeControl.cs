@@ -44,9 +44,7 @@ public class KidTimeControl : MonoBehaviour {
             // Checked at most once per 24 hours per kid, because HungerTime is reset afterwards.
             if (!UserPrefs.KidStat[i].isHungery && System.DateTime.Now - UserPrefs.KidStat[i].HungerTime >= new System.TimeSpan(24, 0, 0) && !UserPrefs.KidStat[i].isDead)
             {
-                // The hour difference divided by 24 is integer division and is 0 for any two clock
-                // hours, so the level does not drop here.
-                UserPrefs.KidStat[i].HungerLevel -= 0.2f * ((System.DateTime.Now.Hour - UserPrefs.KidStat[i].HungerTime.Hour) / (24));
+                UserPrefs.KidStat[i].HungerLevel -= 0.2f * (float)((System.DateTime.Now - UserPrefs.KidStat[i].HungerTime).TotalHours / 24);
                 // Schedules a reminder 24 hours ahead under the kid's index.
                 LocalNotification.SendNotification(i, System.TimeSpan.FromHours(24), "Kid Dying", "You kid is dying, come save him from dying.");
                 if (UserPrefs.KidStat[i].HungerLevel <= 0)
@@ -58,7 +56,7 @@ public class KidTimeControl : MonoBehaviour {
             // Health only decays once the kid is marked hungry.
             if (UserPrefs.KidStat[i].isHungery && System.DateTime.Now - UserPrefs.KidStat[i].HealthTime >= System.TimeSpan.FromHours(24) && !UserPrefs.KidStat[i].isDead)
             {
-                UserPrefs.KidStat[i].HealthLevel -= 0.2f * ((System.DateTime.Now.Hour - UserPrefs.KidStat[i].HealthTime.Hour) / (24));
+                UserPrefs.KidStat[i].HealthLevel -= 0.2f * (float)((System.DateTime.Now - UserPrefs.KidStat[i].HealthTime).TotalHours / 24);
                 if (UserPrefs.KidStat[i].HealthLevel <= 0)
                 {
                     UserPrefs.KidStat[i].isDead = true;

@@ -157,18 +157,12 @@ public class PlyerSaveData : MonoBehaviour {
 			}
 		}
 
-		// Keys are Count+1, so after a removal this can reuse a key that is still taken and Add
-		// throws.
 		PlayerRecord.Add((++count).ToString(),RecordString);
 		SingletonForScripts<GAManager>.Instance.LogDesignEvent("GamePlay:Pride " + count);
 		SaveRecord();
 		
 	}
 	
-	/// <summary>
-	/// Removal leaves a gap in the keys; the loaders skip null entries, but a loop bound of Count
-	/// misses the last key.
-	/// </summary>
 	public void RemoveUnit(string ID)
 	{
 		count = PlayerRecord.Count;
@@ -176,7 +170,9 @@ public class PlyerSaveData : MonoBehaviour {
 			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0].Contains(ID))
 			{
 				Debug.Log("This id is there : " + ID);
-				PlayerRecord.Remove((i+1).ToString());
+				for (int j = i + 1; j < count; j++)
+					PlayerRecord[j.ToString()] = PlayerRecord[(j+1).ToString()];
+				PlayerRecord.Remove(count.ToString());
 				SaveRecord();
 				return;
 			}

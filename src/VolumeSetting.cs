@@ -1,0 +1,6 @@
+public class VolumeSetting : KidStatBarHandler
+{
+    public bool isAgility;
+    public bool isDexterity;
+    public bool isVitality;
+}
