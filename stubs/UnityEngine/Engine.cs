@@ -177,6 +177,15 @@ namespace UnityEngine
                     Fire(b, MessagesOf(b.GetType()).LateUpdate);
                 }
             }
+            DestroyDue();
+            if (pendingLevel >= 0)
+            {
+                LoadScene(pendingLevel);
+            }
+        }
+
+        static void DestroyDue()
+        {
             for (int i = 0; i < doomed.Count; )
             {
                 if (doomed[i].Value <= time + Eps)
@@ -189,10 +198,6 @@ namespace UnityEngine
                 {
                     i++;
                 }
-            }
-            if (pendingLevel >= 0)
-            {
-                LoadScene(pendingLevel);
             }
         }
 
@@ -256,6 +261,7 @@ namespace UnityEngine
             {
                 Log("SendMessage " + method + " has no receiver!");
             }
+            DestroyDue();
         }
 
         static object Convert(string arg, Type type)
