@@ -219,7 +219,9 @@ public class PopUp : MonoBehaviour
 		GameObject DeadPlayer = GameObject.FindWithTag ("deadPlayer");
 		// Renames the dead player's tag back to "Player" before searching for "Player", so the
 		// search finds the revived object.
-		DeadPlayer.gameObject.tag = "Player";
+		if (DeadPlayer != null) {
+			DeadPlayer.gameObject.tag = "Player";
+		}
 		GameObject.FindWithTag ("Player").GetComponent<Controller> ().AliveAfterWatchVideo ();
         Destroy(gameObject);
         // FindWithTag returns null when no PopUp remains, and reading .name would then throw.
