@@ -51,6 +51,10 @@ public static class GameScene
     {
         "SoundOn", "SoundOff", "MusicOn", "MusicOff", "BloodOn", "BloodOff", "ShadowOn", "ShadowOff"
     };
+    static readonly string[] SettingActions =
+    {
+        "SoundOn", "SoundOff", "MusicOn", "MusicOff", "BloodOff", "BloodOn", "ShadowOff", "ShadowOn"
+    };
     static readonly string[] Swatches = { "White", "Gold", "Grey", "Brown" };
     static readonly Color[] SwatchColors =
     {
@@ -141,7 +145,7 @@ public static class GameScene
         Zone("Graveyard", new Vector3(25, 0, -25), 3f, Tags.Graveyard);
         Zone("PowerAttackPickup", new Vector3(10, 0, 10), 1f, Tags.PowerAttack);
         Zone("ElectricAttackPickup", new Vector3(-10, 0, 10), 1f, Tags.ElectricAttack);
-        Zone("Rock", new Vector3(-30, 0, 30), 3f, Tags.Ground).GetComponent<SphereCollider>().isTrigger = false;
+        Zone("Rock", new Vector3(-30, 3, 30), 3f, Tags.Ground).GetComponent<SphereCollider>().isTrigger = false;
         GameObject bossArea = Zone("WolfMaleBossArea", BossPlace, 20f, null);
         bossArea.AddComponent<AudioSource>().clip = Clip("BossMusic");
         bossArea.AddComponent<BossFightInRange>();
@@ -505,7 +509,17 @@ public static class GameScene
         GameObject[] toggles = new GameObject[SettingIds.Length];
         for (int i = 0; i < SettingIds.Length; i++)
         {
-            toggles[i] = Make.Button(SettingIds[i], panel, setting, "OnButtonPress", SettingIds[i]).gameObject;
+            toggles[i] = Make.Button(SettingIds[i], panel, setting, "OnButtonPress", SettingActions[i]).gameObject;
+        }
+        for (int i = 0; i < toggles.Length; i++)
+        {
+            GameObject pressed = toggles[i];
+            GameObject other = toggles[i ^ 1];
+            First(pressed.GetComponent<Button>(), () =>
+            {
+                pressed.SetActive(false);
+                other.SetActive(true);
+            });
         }
         setting.SoundOn = toggles[0];
         setting.SoundOff = toggles[1];

@@ -280,6 +280,7 @@ public static class Prefabs
         entry.PlayerOwnStats.Thirst = Bar("Thirst", entry.StatsPanel);
         Build.Button("Clan", entry.StatsPanel, entry, "OnClanButton");
         Build.Button("Remove", entry.StatsPanel, entry, "RemoveFromClan");
+        Build.Ui<InputField>("NameField", entry.StatsPanel).gameObject.AddComponent<NameField>().Entry = entry;
         return root;
     }
 
@@ -415,5 +416,17 @@ public static class Prefabs
         kid.deadOverlay = Build.Panel("DeadOverlay", root, false);
         Build.Button("Remove", kid.deadOverlay, kid, "OnButtonClick", "Dead");
         return root;
+    }
+}
+
+public class NameField : MonoBehaviour
+{
+    public PlayerHealthSystem Entry;
+
+    public void EndEdit(string text)
+    {
+        InputField field = GetComponent<InputField>();
+        field.text = text;
+        Entry.ChangeName(field);
     }
 }

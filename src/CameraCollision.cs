@@ -33,7 +33,7 @@ public class CameraCollision : MonoBehaviour
 		if (other.gameObject.tag == "Ground")
 		{
 			SetPosition = 8f;
-			moveCamera = false;
+			moveCamera = true;
 		}
 	}
 

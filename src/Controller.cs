@@ -1499,7 +1499,7 @@ public class Controller : Animal
                     UserPrefs.KidToClan += 1;
 
                     UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, string.Empty));
-
+                    UserPrefs.Save();
 
                 }
 
@@ -1709,6 +1709,11 @@ public class Controller : Animal
         if (GetComponent<UnityEngine.NavMeshObstacle>())
         {
             GetComponent<UnityEngine.NavMeshObstacle>().enabled = false;
+        }
+
+        if (UserPrefs.ElectricAttack > 0)
+        {
+            UserPrefs.ElectricAttack -= 1;
         }
 
         if (UserPrefs.ElectricAttack == 0)

@@ -95,10 +95,6 @@ public class InfoMenu : MonoBehaviour
 		return null;
 	}
 
-	/// <summary>
-	/// Only General, Bonding and Breeding are hidden here, so Controls and Upgrades stay visible
-	/// once they have been opened.
-	/// </summary>
 	void ResetAll ()
 	{
 		foreach (Button MenuButtons in MenuButtons) {
@@ -106,6 +102,8 @@ public class InfoMenu : MonoBehaviour
 		}
 
 		General.SetActive (false);
+		Controls.SetActive (false);
+		Upgrades.SetActive (false);
 		Bonding.SetActive (false);
 		Breeding.SetActive (false);
 

@@ -138,9 +138,8 @@ public class Kid : MonoBehaviour {
                         // Resumes the game, which the kid menu is expected to have paused.
                         Time.timeScale = 1.0f;
                         Destroy(gameObject);
-                        // Removing shifts every later kid down by one, so other open cards keep
-                        // kidIndex values that are now stale.
                         UserPrefs.KidStat.RemoveAt(kidIndex);
+                        ShiftLaterCards();
                         SingletonForScripts<QuestManager>.Instance.CheckCompletedActivity("Clan", "Kid");
                     }
                     else
@@ -162,6 +161,7 @@ public class Kid : MonoBehaviour {
                     UserPrefs.Kids--;
                     Destroy(gameObject);
                     UserPrefs.KidStat.RemoveAt(kidIndex);
+                    ShiftLaterCards();
                 }
                 break;
             case "freegems":
@@ -171,6 +171,17 @@ public class Kid : MonoBehaviour {
                 break;
             default:
                 break;
+        }
+    }
+
+    void ShiftLaterCards()
+    {
+        foreach (Kid card in transform.parent.GetComponentsInChildren<Kid>())
+        {
+            if (card.kidIndex > kidIndex)
+            {
+                card.kidIndex--;
+            }
         }
     }
 

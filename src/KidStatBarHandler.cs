@@ -79,8 +79,8 @@ public class KidStatBarHandler : MonoBehaviour {
         SingletonForScripts<SoundManager>.Instance.playGameEffectSound("Click");
         if (CurrentVolume > 0)
         {
-            AllBars[CurrentVolume].alpha = 0f;
             CurrentVolume--;
+            AllBars[CurrentVolume].alpha = 0f;
         }
         else
         {

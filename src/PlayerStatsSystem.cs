@@ -89,6 +89,12 @@ public class PlayerStatsSystem : MonoBehaviour {
 				GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled = false;
 				gameObject.tag = "Untagged";
 			}
+			else if(GameObject.FindWithTag("PlayerPartner"))
+			{
+				gameObject.tag = "deadPlayer";
+				player.setOtherLeader();
+				return;
+			}
 			if(GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1)
 				Invoke("EnableRevivePopup",3f);
 		

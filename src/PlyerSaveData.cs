@@ -253,6 +253,7 @@ public class PlyerSaveData : MonoBehaviour {
 			UserPrefs.ClanMemberStat[i].MemberID = tempClass.DataKey;
 			
 		}
+		UserPrefs.Save();
 		
 		//Handling of kids
 		for(int i=0;i<UserPrefs.Kids;i++)

@@ -1,24 +1,68 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
 public class DenTests : GameTest
 {
-    readonly ITestOutputHelper output;
-    public DenTests(ITestOutputHelper o) { output = o; }
+    const string Hud = "Canvas/InGameHud/";
+    const string Stats = Hud + "StatusHud/DenStats/Stats";
 
-    [Fact]
-    public void Scratch()
+    public DenTests()
     {
         UserPrefs.IsTutorialFinished = true;
         UserPrefs.Save();
         Play();
-        Do("send Canvas/Quest/Quit Click", "axis Horizontal 1", "wait 1.29", "axis Horizontal 0", "axis Vertical 1", "wait 2.5", "axis Vertical 0");
-        var p = GameObject.FindWithTag("Player");
-        output.WriteLine(p.transform.position + " " + p.transform.eulerAngles);
-        Do("show");
-        foreach (var l in Log) output.WriteLine(l);
+    }
+
+    void WalkIntoDen()
+    {
+        Do("send Canvas/Quest/Quit Click", "axis Horizontal 1", "wait 1.29", "axis Horizontal 0", "axis Vertical 1", "wait 3", "axis Vertical 0");
+    }
+
+    static string Marker(string den)
+    {
+        return Get<Image>(Hud + "StatusHud/MiniMap/Markers/" + den).sprite.name;
+    }
+
+    [Fact]
+    public void MarkingADenOwnsItAndTheSavedDenStaysOwnedAfterARestart()
+    {
+        WalkIntoDen();
+        Assert.Equal("Big Rocks\nOwned? : NO", Get<Text>(Stats).text);
+        Assert.Null(Find(Hud + "Controlls/Sleep"));
+        Do("send " + Hud + "Controlls/Pee Click", "wait 3.5");
+        Assert.Equal("Big Rocks\nOwned? : YES", Get<Text>(Stats).text);
+        Assert.Equal(Constants.XpMarkArea, UserPrefs.CurrentLevelXP);
+        Assert.Equal("den-owned", Marker("DenArea2"));
+
+        Restart();
+        Assert.Equal("den-owned", Marker("DenArea2"));
+        Assert.Equal("den", Marker("DenArea3"));
+        WalkIntoDen();
+        Assert.Equal("Big Rocks\nOwned? : YES", Get<Text>(Stats).text);
+        Assert.Null(Find(Hud + "Controlls/Pee"));
+        Assert.NotNull(Find(Hud + "Controlls/Sleep"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void SleepingInAnOwnedDenGivesXpAndPassesTheTimeOfDay()
+    {
+        DayNightSystem day = Object.FindObjectOfType<DayNightSystem>();
+        WalkIntoDen();
+        Do("send " + Hud + "Controlls/Pee Click", "wait 3.5", "send " + Hud + "Controlls/Sleep Click", "wait 9.5");
+        Assert.Equal(Constants.XpMarkArea + Constants.XpSleep, UserPrefs.CurrentLevelXP);
+        Assert.Equal(1f, Get<CanvasGroup>(Hud + "Controlls").alpha);
+        Assert.Null(Find(Hud + "Controlls/Sleep"));
+        // The next time of day is drawn at random and may be morning again: sleep through more mornings.
+        for (int i = 0; i < 8 && day._skyType == DayNightSystem.SkyType.Morning; i++)
+        {
+            Restart();
+            day = Object.FindObjectOfType<DayNightSystem>();
+            WalkIntoDen();
+            Do("send " + Hud + "Controlls/Sleep Click", "wait 9.5");
+        }
+        Assert.NotEqual(DayNightSystem.SkyType.Morning, day._skyType);
+        NoErrors();
     }
 }
