@@ -14,12 +14,9 @@ public class AdsTests : GameTest
     [InlineData(true, 0)]
     public void InterstitialIsRequestedAndShownOnEveryOtherPopUpButNeverFills(bool ignoreAds, int ads)
     {
-        UserPrefs.IsTutorialFinished = true;
         UserPrefs.isIgnoreAds = ignoreAds;
         UserPrefs.PowerAttack = 0;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click");
+        PlayAfterTutorial();
         for (int i = 0; i < 4; i++)
         {
             Do("send Canvas/InGameHud/Controlls/PowerAttack/lock Click", "wait 1", "send Buy(Clone)/Cancel Click", "wait 5");
@@ -36,10 +33,7 @@ public class AdsTests : GameTest
     [Fact]
     public void RewardedVideoFindsNoAdAndGivesNoReward()
     {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click");
+        PlayAfterTutorial();
         for (int i = 0; i < 5; i++)
         {
             Do("send AllAnimals/WolfMaleBoss Attack");

@@ -63,9 +63,7 @@ public class ClanTests : GameTest
     [Fact]
     public void ARecruitJoinsTheClanAndShowsInTheClanMenu()
     {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
+        PlayAfterTutorial(false);
         WalkToTheLoner();
         GameObject recruit = GameObject.FindWithTag(Tags.PlayerPartner);
         Assert.Contains(recruit.name, Constants.Lion_Names);

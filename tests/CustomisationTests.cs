@@ -10,11 +10,9 @@ public class CustomisationTests : GameTest
 
     void OpenCustomisation(int gems)
     {
-        UserPrefs.IsTutorialFinished = true;
         UserPrefs.Gems = gems;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/CustomizationTab Click");
+        PlayAfterTutorial();
+        Do("send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/CustomizationTab Click");
     }
 
     static string Fur()

@@ -9,9 +9,7 @@ public class DenTests : GameTest
 
     public DenTests()
     {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
+        PlayAfterTutorial(false);
     }
 
     void WalkIntoDen()

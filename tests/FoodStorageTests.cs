@@ -78,12 +78,10 @@ public class FoodStorageTests : GameTest
     [Fact]
     public void MeatStoredWhenTheFirstJarIsFullUnlocksAndFillsTheNext()
     {
-        UserPrefs.IsTutorialFinished = true;
         UserPrefs.FoodContainers[0].CurrentJarCapasity = 5;
         UserPrefs.FoodContainers[0].IsFull = true;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click", "axis Horizontal -1", "wait 1.29", "axis Horizontal 0", "axis Vertical 1", "wait 2.7",
+        PlayAfterTutorial();
+        Do("axis Horizontal -1", "wait 1.29", "axis Horizontal 0", "axis Vertical 1", "wait 2.7",
             "axis Vertical 0", "send Canvas/InGameHud/Controlls/Attack Click", "wait 1.1", "send Canvas/InGameHud/Controlls/Attack Click",
             "wait 0.1", "send Canvas/InGameHud/Controlls/Store Click");
         Assert.Equal(1f, Get<Image>(Panel + "Jar1/Fill").fillAmount);

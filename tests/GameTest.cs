@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -37,6 +38,23 @@ public abstract class GameTest : IDisposable
     protected void Play()
     {
         Do("send Canvas/MainMenu/Play Click", "wait 4");
+    }
+
+    protected void PlayAfterTutorial(bool closeQuest = true)
+    {
+        UserPrefs.IsTutorialFinished = true;
+        UserPrefs.Save();
+        Play();
+        if (closeQuest)
+        {
+            Do("send Canvas/Quest/Quit Click");
+        }
+    }
+
+    protected void Walk(float yaw, float seconds)
+    {
+        Do("axis Horizontal " + Math.Sign(yaw), "wait " + (Math.Abs(yaw) / 70f).ToString(CultureInfo.InvariantCulture), "axis Horizontal 0",
+            "axis Vertical 1", "wait " + seconds.ToString(CultureInfo.InvariantCulture), "axis Vertical 0");
     }
 
     protected void Do(params string[] lines)

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,26 +9,12 @@ public class HuntingTests : GameTest
     const string Controls = "Canvas/InGameHud/Controlls/";
     const string Bar = "EnemyHealthBar(Clone)/HealthBar/";
 
-    void PlayHunt()
-    {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click");
-    }
-
-    void Walk(float yaw, float seconds)
-    {
-        Do("axis Horizontal " + (yaw < 0 ? "-1" : "1"), "wait " + (Mathf.Abs(yaw) / 70f).ToString(CultureInfo.InvariantCulture), "axis Horizontal 0",
-            "axis Vertical 1", "wait " + seconds.ToString(CultureInfo.InvariantCulture), "axis Vertical 0");
-    }
-
     [Theory]
     [InlineData("Rabbit", -90f, 2.7f, Tags.Dead, "Eat", -25f, 0f)]
     [InlineData("Leopard", -135f, 5.1f, "JoinClan", "JoinClan", -80f, -60f)]
     public void HuntingAnAnimalInRangeEmptiesItsBarsGivesXpAndItRespawnsInItsArea(string animal, float yaw, float walk, string deadTag, string button, float areaX, float areaZ)
     {
-        PlayHunt();
+        PlayAfterTutorial();
         GameObject prey = Find("AllAnimals/" + animal);
         Walk(yaw, walk);
         Do("send " + Controls + "Attack Click");
@@ -58,7 +43,7 @@ public class HuntingTests : GameTest
     [Fact]
     public void AttackingWithNothingInRangeHitsNothing()
     {
-        PlayHunt();
+        PlayAfterTutorial();
         Do("send " + Controls + "Attack Click", "wait 1");
         Assert.Equal(0f, UserPrefs.CurrentLevelXP);
         Assert.Null(Find("EnemyHealthBar(Clone)"));
@@ -98,7 +83,7 @@ public class HuntingTests : GameTest
     [Fact]
     public void ALeaderKilledWithNoPartnerLeftGetsTheRevivePopUp()
     {
-        PlayHunt();
+        PlayAfterTutorial();
         for (int i = 0; i < 5; i++)
         {
             Do("send AllAnimals/WolfMaleBoss Attack");

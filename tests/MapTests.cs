@@ -6,13 +6,6 @@ public class MapTests : GameTest
 {
     const string Blips = "Canvas/MainMenu/Map/LevelMap/Scroll/MapImage/";
 
-    void PlayGame()
-    {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-    }
-
     void OpenMenu(string tab)
     {
         Do("send Canvas/Quest/Quit Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/" + tab + "Tab Click");
@@ -26,7 +19,7 @@ public class MapTests : GameTest
     [Fact]
     public void TheMapPlacesBlipsAndTeleportsTheClanToADenOrAnArea()
     {
-        PlayGame();
+        PlayAfterTutorial(false);
         UserPrefs.ActiveClanMembers = 2;
         UserPrefs.PlayerRecord.Add("2", "Storm5|Storm|F|(5.0, 0.0, 5.0)|FFFFFF");
         UserPrefs.Save();
@@ -61,7 +54,7 @@ public class MapTests : GameTest
     [Fact]
     public void AnUnknownPlaceLeavesThePlayerAndTheMapOpen()
     {
-        PlayGame();
+        PlayAfterTutorial(false);
         OpenMenu("Map");
         Do("send Canvas/MainMenu/Map/LevelMap OnClickButton Nowhere");
         Assert.Equal(Vector3.zero, Find("Ridge").transform.position);
@@ -73,7 +66,7 @@ public class MapTests : GameTest
     public void EachInfoTabShowsOnlyItsPage()
     {
         string[] tabs = { "General", "Controls", "Upgrades", "Bonding", "Breeding", "General" };
-        PlayGame();
+        PlayAfterTutorial(false);
         OpenMenu("Info");
         foreach (string tab in tabs)
         {

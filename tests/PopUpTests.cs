@@ -7,14 +7,6 @@ public class PopUpTests : GameTest
 {
     const string Menu = "send Canvas/InGameHud/StatusHud/Menu Click";
 
-    void PlayAfterTutorial()
-    {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click");
-    }
-
     void Die()
     {
         for (int i = 0; i < 5; i++)

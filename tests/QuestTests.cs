@@ -7,13 +7,6 @@ public class QuestTests : GameTest
 {
     const string Controls = "Canvas/InGameHud/Controlls/";
 
-    void PlayGame()
-    {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-    }
-
     static string Shown(string path)
     {
         return Get<Text>(path).text;
@@ -27,7 +20,7 @@ public class QuestTests : GameTest
     [Fact]
     public void AStartedQuestCountsEachDrinkAndPaysItsPrize()
     {
-        PlayGame();
+        PlayAfterTutorial(false);
         Assert.Equal("Drink water 2 times.", Shown("Canvas/Quest/Description"));
         Assert.Equal(1f, Get<Image>("Canvas/Quest/Star1").fillAmount);
         Do("send Canvas/Quest/Play Click");
@@ -61,7 +54,7 @@ public class QuestTests : GameTest
         UserPrefs.CompletedActivities = done;
         UserPrefs.CurrentLevel = level;
         UserPrefs.ActiveClanMembers = members;
-        PlayGame();
+        PlayAfterTutorial(false);
         Assert.Equal(quest, Shown("Canvas/Quest/Description"));
         Assert.Equal(locked, Find("Canvas/Quest/Locked") != null);
         Assert.Equal(playable, Playable());
@@ -74,7 +67,7 @@ public class QuestTests : GameTest
         UserPrefs.InProcess = true;
         UserPrefs.ActivityName = "Water";
         UserPrefs.ActivityTimer = DateTime.Now.AddMinutes(-1);
-        PlayGame();
+        PlayAfterTutorial(false);
         Assert.Equal("Time is up. The activity failed.", Shown("MessagePopUp(Clone)/Message"));
         Assert.NotNull(Find("Canvas/Quest"));
         Assert.True(Playable());

@@ -9,10 +9,8 @@ public class SettingsTests : GameTest
 
     void OpenSettings()
     {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/SettingsTab Click");
+        PlayAfterTutorial();
+        Do("send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/SettingsTab Click");
     }
 
     [Fact]

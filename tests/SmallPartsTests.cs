@@ -7,20 +7,6 @@ public class SmallPartsTests : GameTest
 {
     const string Grab = "Canvas/InGameHud/Controlls/Grab";
 
-    void PlayAfterTutorial()
-    {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click");
-    }
-
-    void Walk(float turn, float seconds)
-    {
-        Do("axis Horizontal " + System.Math.Sign(turn), "wait " + System.Math.Abs(turn) / 70f, "axis Horizontal 0");
-        Do("axis Vertical 1", "wait " + seconds, "axis Vertical 0");
-    }
-
     static string Awake(string path)
     {
         GameObject animal = Find(path);

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,19 +10,10 @@ public class SpecialAttackTests : GameTest
 
     void PlayWith(int gems, int power, int electric)
     {
-        UserPrefs.IsTutorialFinished = true;
         UserPrefs.Gems = gems;
         UserPrefs.PowerAttack = power;
         UserPrefs.ElectricAttack = electric;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click");
-    }
-
-    void Walk(float yaw, float seconds)
-    {
-        Do("axis Horizontal " + (yaw < 0 ? "-1" : "1"), "wait " + (Mathf.Abs(yaw) / 70f).ToString(CultureInfo.InvariantCulture), "axis Horizontal 0",
-            "axis Vertical 1", "wait " + seconds.ToString(CultureInfo.InvariantCulture), "axis Vertical 0");
+        PlayAfterTutorial();
     }
 
     static bool Locked(string attack)

@@ -107,10 +107,8 @@ public class SurvivalTests : GameTest
     public void ALeaderWhoStarvesBesideAPartnerPassesTheLead()
     {
         SavedPack("Ridge3|Ridge|M|(10.0, 0.0, -9.0)|FFFFFF");
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click", "wait 70", "send PlayerIsHungry(Clone)/No Click", "wait 40",
+        PlayAfterTutorial();
+        Do("wait 70", "send PlayerIsHungry(Clone)/No Click", "wait 40",
             "send Canvas/InGameHud/Controlls/JoinClan Click", "wait 15");
         Controller ridge = Find("Ridge").GetComponent<Controller>();
         Assert.True(ridge.IsDeath);

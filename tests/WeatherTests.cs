@@ -7,14 +7,6 @@ public class WeatherTests : GameTest
     const string Clock = "Canvas/InGameHud/StatusHud/Clock/";
     const string NightVision = "Canvas/InGameHud/Controlls/NightVision";
 
-    void PlayAfterTutorial()
-    {
-        UserPrefs.IsTutorialFinished = true;
-        UserPrefs.Save();
-        Play();
-        Do("send Canvas/Quest/Quit Click");
-    }
-
     static string Text(string name)
     {
         return Get<Text>(Clock + name).text;
