@@ -14,11 +14,6 @@ public static class LocalNotification
 
     private static readonly Dictionary<int, ScheduledNotification> scheduled = new Dictionary<int, ScheduledNotification>();
 
-    public static IReadOnlyDictionary<int, ScheduledNotification> Scheduled
-    {
-        get { return scheduled; }
-    }
-
     public static void SendNotification(int id, TimeSpan delay, string title, string message)
     {
         scheduled[id] = new ScheduledNotification { FireTime = DateTime.Now + delay, Title = title, Message = message };
