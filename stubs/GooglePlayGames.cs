@@ -25,7 +25,7 @@ namespace GooglePlayGames
     {
         private static PlayGamesPlatform instance;
 
-        private readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
+        private readonly LocalUser user = new LocalUser();
         private readonly Dictionary<string, long> scores = new Dictionary<string, long>();
 
         public static PlayGamesPlatform Instance
@@ -96,22 +96,6 @@ namespace GooglePlayGames
         internal static void Reset()
         {
             instance = null;
-        }
-    }
-
-    public class PlayGamesLocalUser : ILocalUser
-    {
-        public bool authenticated { get; private set; }
-
-        public string userName
-        {
-            get { return authenticated ? "Player" : string.Empty; }
-        }
-
-        public void Authenticate(Action<bool> callback)
-        {
-            authenticated = true;
-            callback(true);
         }
     }
 }

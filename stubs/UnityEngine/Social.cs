@@ -82,21 +82,21 @@ namespace UnityEngine.SocialPlatforms
             Debug.LogError("Leaderboard not found");
             callback(false);
         }
+    }
 
-        private class LocalUser : ILocalUser
+    public class LocalUser : ILocalUser
+    {
+        public bool authenticated { get; private set; }
+
+        public string userName
         {
-            public bool authenticated { get; private set; }
+            get { return authenticated ? "Player" : string.Empty; }
+        }
 
-            public string userName
-            {
-                get { return authenticated ? "Player" : string.Empty; }
-            }
-
-            public void Authenticate(Action<bool> callback)
-            {
-                authenticated = true;
-                callback(true);
-            }
+        public void Authenticate(Action<bool> callback)
+        {
+            authenticated = true;
+            callback(true);
         }
     }
 }
