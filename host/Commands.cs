@@ -31,7 +31,7 @@ public static class Commands
         {
             case "send":
                 Need(words, 3, 4);
-                GameObject target = GameObject.Find(words[1]);
+                GameObject target = words[1].Contains("#") ? FindNth(words[1]) : GameObject.Find(words[1]);
                 if (target == null)
                 {
                     Engine.Log("Error: no active object " + words[1]);
@@ -76,6 +76,51 @@ public static class Commands
                 Engine.Log("Error: unknown command " + words[0]);
                 break;
         }
+    }
+
+    static GameObject FindNth(string path)
+    {
+        GameObject found = null;
+        List<string> names = new List<string>();
+        string[] parts = path.Split('/');
+        for (int i = 0; i < parts.Length; i++)
+        {
+            string[] part = parts[i].Split('#');
+            names.Add(part[0]);
+            if (part.Length == 1 && i < parts.Length - 1)
+            {
+                continue;
+            }
+            int skip = part.Length > 1 ? int.Parse(part[1], CultureInfo.InvariantCulture) - 1 : 0;
+            GameObject anchor = found;
+            found = null;
+            foreach (GameObject go in Engine.SceneObjects())
+            {
+                if (go.activeInHierarchy && Matches(go.transform, names, anchor) && skip-- == 0)
+                {
+                    found = go;
+                    break;
+                }
+            }
+            if (found == null)
+            {
+                return null;
+            }
+            names.Clear();
+        }
+        return found;
+    }
+
+    static bool Matches(Transform t, List<string> names, GameObject anchor)
+    {
+        for (int i = names.Count - 1; i >= 0; i--, t = t.parent)
+        {
+            if (t == null || t.gameObject.name != names[i])
+            {
+                return false;
+            }
+        }
+        return anchor == null || (t != null && t.gameObject == anchor);
     }
 
     public static void Show()

@@ -80,9 +80,6 @@ public class Clan : MonoBehaviour
 
             if (ClanMembers.Count > 0)
             {
-                // j walks the found partners in order; it advances only for added members, so the
-                // n-th added stat slot takes the n-th partner object.
-                int j = 0;
                 for (int i = 0; i < ClanMembers.Count; i++)
                 {
                     #region Index 0: Player
@@ -103,14 +100,14 @@ public class Clan : MonoBehaviour
                         // Cleared first so an entry that is no longer added does not keep a stale
                         // partner reference.
                         ClanMembers[i].GetComponent<ClanMemberInfo>().clanMemberGameObject = null;
-                        if (UserPrefs.ClanMemberStat[i].isAdded)
+                        GameObject member = Array.Find(gameobjects, partner => partner.GetComponent<Controller>().DataKey == UserPrefs.ClanMemberStat[i].MemberID);
+                        if (UserPrefs.ClanMemberStat[i].isAdded && member)
                         {
-                            ClanMembers[i].GetComponent<ClanMemberInfo>().clanMemberGameObject = gameobjects[j];
-                            ClanMembers[i].GetComponent<ClanMemberInfo>().gender = gameobjects[j].GetComponent<Controller>().isFemale ? "F" : "M";
-                            ClanMembers[i].GetComponent<ClanMemberInfo>().nameText.text = gameobjects[j].GetComponent<Controller>().Name;
+                            ClanMembers[i].GetComponent<ClanMemberInfo>().clanMemberGameObject = member;
+                            ClanMembers[i].GetComponent<ClanMemberInfo>().gender = member.GetComponent<Controller>().isFemale ? "F" : "M";
+                            ClanMembers[i].GetComponent<ClanMemberInfo>().nameText.text = member.GetComponent<Controller>().Name;
                             ClanMembers[i].GetComponent<CanvasGroup>().alpha = 1f;
                             ClanMembers[i].GetComponent<CanvasGroup>().interactable = true;
-                            j++;
                         }
                         else if (UserPrefs.ClanMemberStat[i].MemberID != string.Empty)
                         {

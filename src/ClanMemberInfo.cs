@@ -395,6 +395,7 @@ public class ClanMemberInfo : MonoBehaviour
             clanMemberGameObject.GetComponent<PlayerStatsSystem>().Awake() ;
         }
         clanMemberGameObject.GetComponent<Controller>().AddToClan();
+        UserPrefs.ClanMemberStat[index].MemberID = clanMemberGameObject.GetComponent<Controller>().DataKey;
 
         nameText.text = clanMemberGameObject.GetComponent<Controller>().Name;
 

@@ -1498,7 +1498,7 @@ public class Controller : Animal
                     UserPrefs.ActiveClanMembers += 1;
                     UserPrefs.KidToClan += 1;
 
-                    UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, string.Empty));
+                    UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, UserPrefs.PlayerRecord[UserPrefs.PlayerRecord.Count.ToString()].ToString().Split('|')[0]));
                     UserPrefs.Save();
 
                 }
@@ -2244,14 +2244,14 @@ public class Controller : Animal
         PlayAnimation("Wakeup");
         IsDeath = false;
 
-        // Swaps the revived member's stat entry for a fresh one with an empty key, the same kind
-        // of entry a new recruit gets.
+        // Swaps the revived member's stat entry for a fresh one with its key, the same kind of
+        // entry a new recruit gets.
         for (int i = 0; i < UserPrefs.ClanMemberStat.Count; i++)
         {
             if (UserPrefs.ClanMemberStat[i].MemberID == DataKey)
             {
                 UserPrefs.ClanMemberStat.RemoveAt(i);
-                UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, string.Empty));
+                UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, DataKey));
                 break;
             }
         }

@@ -134,7 +134,7 @@ public class Kid : MonoBehaviour {
                         UserPrefs.Kids--;
                         // Must come before RemoveAt, because the index still points at this kid.
                         Destroy(AllCubs[kidIndex].gameObject);
-                        UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true,string.Empty));
+                        UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true,Partner.GetComponent<Controller>().DataKey));
                         // Resumes the game, which the kid menu is expected to have paused.
                         Time.timeScale = 1.0f;
                         Destroy(gameObject);
@@ -181,6 +181,7 @@ public class Kid : MonoBehaviour {
             if (card.kidIndex > kidIndex)
             {
                 card.kidIndex--;
+                card.AllCubs[card.kidIndex] = card.AllCubs[card.kidIndex + 1];
             }
         }
     }

@@ -231,6 +231,9 @@ public class PlayerHealthSystem : MonoBehaviour {
 			StatsOf.GetComponent<PlayerStatsSystem>().enabled=false;
 			StatsOf.GetComponent<Controller>().IsEnemy=true;
 			StatsOf.GetComponent<Controller>().RemoveData();
+			UserPrefs.ClanMemberStat.Find(stat => stat.MemberID == StatsOf.GetComponent<Controller>().DataKey).isAdded=false;
+			UserPrefs.ActiveClanMembers--;
+			UserPrefs.Save();
 			StatsOf.gameObject.tag="PlayerPartnerUnJoined";
 			Destroy(gameObject);
 			// StatsOf is a GameObject, so this destroys the whole animal, not a component.

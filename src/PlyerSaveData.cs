@@ -194,6 +194,10 @@ public class PlyerSaveData : MonoBehaviour {
         GameObject cub = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopard_Player_Partner"), GameObject.FindWithTag("Player").transform.position + new Vector3(15,0,-15), Quaternion.identity);
         cub.GetComponent<Controller>().Name = Constants.Lion_Names[UnityEngine.Random.Range(0,Constants.Lion_Names.Length)];
         cub.gameObject.name = cub.GetComponent<Controller>().Name;
+        cub.GetComponent<Controller>().SaveData();
+        UserPrefs.ActiveClanMembers++;
+        UserPrefs.KidToClan++;
+        UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, cub.GetComponent<Controller>().DataKey));
         UserPrefs.Save();
      }
     
@@ -249,11 +253,7 @@ public class PlyerSaveData : MonoBehaviour {
 				temp.GetComponent<NavMeshAgent>().enabled = false;
 				temp.GetComponent<NavMeshAgent>().enabled = true;
 			}
-			//setting clan data from previous user pref
-			UserPrefs.ClanMemberStat[i].MemberID = tempClass.DataKey;
-			
 		}
-		UserPrefs.Save();
 		
 		//Handling of kids
 		for(int i=0;i<UserPrefs.Kids;i++)

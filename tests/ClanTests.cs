@@ -7,6 +7,7 @@ public class ClanTests : GameTest
 {
     const string Row = "Canvas/SpouseMenu/Members/";
     const string Entry = "Canvas/InGameHud/PlayerStatsArea/Player1(Clone)/";
+    const string Second = "Canvas/InGameHud/PlayerStatsArea/Player1(Clone)#2/";
 
     /// <summary>A saved game past the tutorial; each partner ("Name|F|(x, 0, z)") joined the clan.</summary>
     internal static void SaveGame(int level, int quests, params string[] partners)
@@ -20,8 +21,8 @@ public class ClanTests : GameTest
         UserPrefs.DenRecord["Den4"] = "Old Pines|False|0";
         foreach (string partner in partners)
         {
-            UserPrefs.PlayerRecord[(UserPrefs.PlayerRecord.Count + 1).ToString()] = partner.Split('|')[0] + "2|" + partner + "|FFFFFF";
-            UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true));
+            UserPrefs.PlayerRecord[(UserPrefs.PlayerRecord.Count + 1).ToString()] = partner.Split('|')[0] + "0|" + partner + "|FFFFFF";
+            UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, partner.Split('|')[0] + "0"));
             UserPrefs.ActiveClanMembers++;
             UserPrefs.KidToClan++;
         }
@@ -53,11 +54,15 @@ public class ClanTests : GameTest
             "send Canvas/InGameHud/Controlls/JoinClan Click");
     }
 
-    static void ClickOnEntry(string animal, string button)
+    internal static string Rows()
     {
-        GameObject entry = Find(animal).GetComponent<PlayerStatsSystem>().PlayerStatsHandler.gameObject;
-        Engine.Send(entry.transform.FindChild(button).gameObject, "Click", null);
-        Engine.Step();
+        string rows = "";
+        foreach (ClanMemberInfo row in Find(Row.TrimEnd('/')).GetComponentsInChildren<ClanMemberInfo>())
+        {
+            rows += row.name + ":" + row.nameText.text + "," + row.gender + "," + row.GetComponent<CanvasGroup>().alpha + ","
+                + row.GetComponent<CanvasGroup>().interactable + "," + row.unlockButton.activeSelf + "," + row.mateButton.activeSelf + "," + row.processDescriptionText.text + ";";
+        }
+        return rows;
     }
 
     [Fact]
@@ -71,6 +76,11 @@ public class ClanTests : GameTest
         Assert.Equal(2, UserPrefs.ActiveClanMembers);
         Assert.Equal(recruit.name, Get<Text>(Row + "KidToClan0/Name").text);
         Assert.Equal("female", Get<Image>(Row + "KidToClan0/Gender").sprite.name);
+        string rows = Rows();
+        Restart();
+        Do("send Canvas/Quest/Quit Click");
+        OpenClanMenu();
+        Assert.Equal(rows, Rows());
         NoErrors();
     }
 
@@ -90,17 +100,26 @@ public class ClanTests : GameTest
     public void UnlockingARowForGemsAddsAMember()
     {
         UserPrefs.Gems = 20;
-        SaveGame(2, 10);
+        SaveGame(2, 10, "Storm|M|(-10, 0, -10)", "Willow|F|(10, 0, -10)");
+        UserPrefs.ClanMemberStat[5].isMate = true;
+        UserPrefs.ClanMemberStat[5].StartTime = DateTime.Now.AddHours(1);
+        UserPrefs.Save();
         Play();
         Do("send Canvas/Quest/Play Click", "send " + Row + "Member1/Unlock Click");
         Assert.Equal(20 - 10 + 5, UserPrefs.Gems);
-        Assert.Equal(2, UserPrefs.ActiveClanMembers);
+        Assert.Equal(4, UserPrefs.ActiveClanMembers);
         Assert.NotNull(Find("QuestComplete(Clone)"));
         OpenClanMenu();
-        Assert.Equal(GameObject.FindWithTag(Tags.PlayerPartner).name, Get<Text>(Row + "Member1/Name").text);
+        Assert.Equal(GameObject.FindGameObjectsWithTag(Tags.PlayerPartner)[2].name, Get<Text>(Row + "Member1/Name").text);
         Assert.Null(Find(Row + "Member1/Locked"));
         Assert.Null(Find(Row + "Member1/Unlock"));
         Assert.NotNull(Find(Row + "Member2/Unlock"));
+        Assert.Equal("Mating", Get<Text>(Row + "KidToClan1/Process").text);
+        string rows = Rows();
+        Restart();
+        Do("send Canvas/Quest/Quit Click");
+        OpenClanMenu();
+        Assert.Equal(rows, Rows());
         NoErrors();
     }
 
@@ -187,12 +206,11 @@ public class ClanTests : GameTest
         SaveGame(1, 4, "Storm|M|(-10, 0, -10)");
         Play();
         Do("send Canvas/Quest/Quit Click");
-        ClickOnEntry("Storm", "Select");
+        Do("send " + Second + "Select Click");
         Assert.Equal(Tags.Player, Find("Storm").tag);
         Assert.Equal(Tags.PlayerPartner, Find("Ridge").tag);
         Assert.Equal("Storm", Camera.main.GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target.parent.name);
-        ClickOnEntry("Storm", "Open");
-        Do("send " + Entry + "StatsPanel/Remove Click", "wait 1");
+        Do("send " + Second + "Open Click", "send " + Second + "StatsPanel/Remove Click", "wait 1");
         Assert.NotNull(Find("Storm"));
         NoErrors();
     }
@@ -203,17 +221,22 @@ public class ClanTests : GameTest
         SaveGame(1, 4, "Willow|F|(10, 0, -10)", "Storm|M|(-10, 0, -10)");
         Play();
         Do("send Canvas/Quest/Quit Click");
-        ClickOnEntry("Willow", "Open");
-        Do("send " + Entry + "StatsPanel/Remove Click");
-        ClickOnEntry("Storm", "Open");
-        Do("send " + Entry + "StatsPanel/NameField EndEdit Luna", "send " + Entry + "Close Click");
+        Do("send " + Second + "Open Click", "send " + Second + "StatsPanel/Remove Click", "wait 1");
+        Assert.Equal(2, UserPrefs.ActiveClanMembers);
+        Do("send " + Second + "Open Click", "send " + Second + "StatsPanel/NameField EndEdit Luna", "send " + Second + "Close Click");
         Assert.Null(Find("Willow"));
         Assert.Equal("Luna", Find("Luna").GetComponent<Controller>().Name);
+        OpenClanMenu();
+        Assert.False(Get<CanvasGroup>(Row + "KidToClan0").interactable);
 
         Restart();
         Assert.Null(Find("Willow"));
         Assert.Equal(Tags.PlayerPartner, Find("Luna").tag);
         Assert.Single(GameObject.FindGameObjectsWithTag(Tags.PlayerPartner));
+        WalkToTheLoner();
+        Assert.Equal(3, UserPrefs.ActiveClanMembers);
+        OpenClanMenu();
+        Assert.Equal("Luna", Get<Text>(Row + "KidToClan1/Name").text);
         NoErrors();
     }
 }

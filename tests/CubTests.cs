@@ -53,6 +53,11 @@ public class CubTests : GameTest
         Assert.Contains(GameObject.FindWithTag(Tags.PlayerPartner).name, Constants.Lion_Names);
         Assert.False(UserPrefs.hasCub);
         Assert.True(UserPrefs.isGrownCubUp);
+        string name = GameObject.FindWithTag(Tags.PlayerPartner).name;
+        Restart();
+        Assert.Equal(name, GameObject.FindWithTag(Tags.PlayerPartner).name);
+        Do("send Canvas/Quest/Quit Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/PrideTab Click", "send Canvas/MainMenu/Clan/ClanButton Click");
+        Assert.Equal(name, Get<UnityEngine.UI.Text>("Canvas/SpouseMenu/Members/KidToClan0/Name").text);
         NoErrors();
     }
 

@@ -58,6 +58,8 @@ public class KidTests : GameTest
         Assert.Equal(2, UserPrefs.ActiveClanMembers);
         Assert.Contains(GameObject.FindWithTag(Tags.PlayerPartner).name, Constants.Lion_Names);
         Assert.Single(GameObject.FindGameObjectsWithTag(Tags.Cub));
+        Do("send Canvas/KidMenu/Close Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/PrideTab Click", "send Canvas/MainMenu/Clan/ClanButton Click");
+        Assert.Equal(GameObject.FindWithTag(Tags.PlayerPartner).name, Get<Text>("Canvas/SpouseMenu/Members/KidToClan0/Name").text);
         NoErrors();
     }
 
@@ -104,7 +106,9 @@ public class KidTests : GameTest
     public void RemovingTheFirstKidLeavesTheOtherCardsWorking()
     {
         OpenKidMenu(30, 0, 72, 0);
-        Do("send " + Cards + "NewKid0/DeadOverlay/Remove Click", "wait 1", "send " + Cards + "NewKid1/GrowNow Click");
+        GameObject[] cubs = GameObject.FindGameObjectsWithTag(Tags.Cub);
+        Do("send " + Cards + "NewKid0/DeadOverlay/Remove Click", "wait 1", "send " + Cards + "NewKid1/GrowNow Click", "wait 1");
+        Assert.True(cubs[0] != null && cubs[1] == null);
         Assert.Equal(20, UserPrefs.Gems);
         Assert.Equal(1f, Fill("NewKid1", "Growth"));
         NoErrors();

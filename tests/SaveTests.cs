@@ -77,6 +77,9 @@ public class SaveTests : GameTest
         };
         UserPrefs.DenRecord = new Hashtable { { "Den2", "Big Rocks|False|0" }, { "Den3", "Ice Cave|False|0" }, { "Den4", "Old Pines|False|0" } };
         UserPrefs.ActiveClanMembers = 3;
+        UserPrefs.KidToClan = 2;
+        UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, "Storm5"));
+        UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, "Ember4"));
         UserPrefs.Save();
         Play();
         Do("send Canvas/Quest/Quit Click");
