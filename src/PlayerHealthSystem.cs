@@ -146,6 +146,7 @@ public class PlayerHealthSystem : MonoBehaviour {
 			{
 				CurrentHealth=MaxHealth;
 			}
+			StatsOf.GetComponent<Controller>().setHealth(CurrentHealth);
 		}
 	}
 	

@@ -34,7 +34,7 @@ public class AdsTests : GameTest
     public void RewardedVideoFindsNoAdAndGivesNoReward()
     {
         PlayAfterTutorial();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             Do("send AllAnimals/WolfMaleBoss Attack");
         }

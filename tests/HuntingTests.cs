@@ -68,7 +68,7 @@ public class HuntingTests : GameTest
         Assert.Null(Find("Canvas/InGameHud/StatusHud/BloodSplash"));
 
         Do("send AllAnimals/WolfMaleBoss Attack", "send AllAnimals/WolfMaleBoss Attack", "send AllAnimals/WolfMaleBoss Attack",
-            "send AllAnimals/WolfMaleBoss Attack", "wait 0.1");
+            "send AllAnimals/WolfMaleBoss Attack", "send AllAnimals/WolfMaleBoss Attack", "wait 0.1");
         Assert.Equal("deadPlayer", leader.tag);
         GameObject partner = GameObject.FindWithTag(Tags.Player);
         Assert.Equal("Shadow", partner.name);
@@ -84,7 +84,7 @@ public class HuntingTests : GameTest
     public void ALeaderKilledWithNoPartnerLeftGetsTheRevivePopUp()
     {
         PlayAfterTutorial();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             Do("send AllAnimals/WolfMaleBoss Attack");
         }

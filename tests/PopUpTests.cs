@@ -9,7 +9,7 @@ public class PopUpTests : GameTest
 
     void Die()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             Do("send AllAnimals/WolfMaleBoss Attack");
         }

@@ -76,6 +76,8 @@ public class SurvivalTests : GameTest
         Assert.Equal(0.7f, Bar("Health"), 1);
         Do("wait 20");
         Assert.Equal(health.MaxHealth, health.CurrentHealth);
+        Do("send Ridge gethit 1");
+        Assert.Equal(0.93f, Bar("Health"), 2);
         NoErrors();
     }
 
