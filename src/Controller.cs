@@ -242,6 +242,7 @@ public class Controller : Animal
         // Constants.PlayerMakeDamage, and dexterity 3 takes 1 away.
         setDamageAmount(Constants.PlayerMakeDamage + (UserPrefs.dexterity - 4));
         RunSpeed = Constants.PlayerRunSpeed + (UserPrefs.Agility - 4);
+        SprintSpeed = RunSpeed;
 
         PlayerPosition = transform.position;
 

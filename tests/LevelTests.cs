@@ -35,6 +35,10 @@ public class LevelTests : GameTest
         Assert.Equal("2", Get<Text>("Canvas/InGameHud/StatusHud/LevelText/Value").text);
         Assert.Equal(5, UserPrefs.Agility);
         Assert.Equal(8, UserPrefs.Gems);
+        Transform player = GameObject.FindWithTag(Tags.Player).transform;
+        Vector3 from = player.position;
+        Do("send Canvas/Quest/Quit Click", "send Canvas/InGameHud/Controlls/Sprint Click", "axis Vertical 1", "wait 1");
+        Assert.InRange(Vector3.Distance(from, player.position), 8.9f, 9.3f);
         NoErrors();
     }
 
