@@ -59,6 +59,7 @@ public class PlayerHealthSystem : MonoBehaviour {
 		else
 		{
 			DeathTimerText.text=string.Empty;
+			deathTimerStarted=false;
 			Update_IncreaseHelath();
 		}
 		SetSystem ();

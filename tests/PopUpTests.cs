@@ -42,6 +42,12 @@ public class PopUpTests : GameTest
         Assert.False(PopUpOpen());
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, Hud());
+        Do("wait 60");
+        Die();
+        Assert.Equal(Tags.deadPlayer, Find("Ridge").tag);
+        Do("send Revive(Clone)/Free Click");
+        Assert.False(Get<Controller>("Ridge").IsDeath);
+        Assert.False(PopUpOpen());
         NoErrors();
     }
 
