@@ -1715,6 +1715,7 @@ public class Controller : Animal
         if (UserPrefs.ElectricAttack > 0)
         {
             UserPrefs.ElectricAttack -= 1;
+            UserPrefs.Save();
         }
 
         if (UserPrefs.ElectricAttack == 0)
@@ -1783,6 +1784,7 @@ public class Controller : Animal
         down = true;
         smoothTransition();
 
+        activeElectricAttack = false;
         HideTargetButton();
     }
 

@@ -62,7 +62,7 @@ public class SpecialAttackTests : GameTest
     [Fact]
     public void ElectricAttackMarksTheAnimalsInSightAndDashesToTheChosenOne()
     {
-        PlayWith(10, 1, 1);
+        PlayWith(10, 1, 2);
         GameObject rabbit = Find("AllAnimals/Rabbit");
         Transform player = GameObject.FindWithTag(Tags.Player).transform;
         Do("send " + Controls + "ElectricAttack Click");
@@ -81,6 +81,10 @@ public class SpecialAttackTests : GameTest
         Assert.Equal(Tags.Dead, rabbit.tag);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, Get<CanvasGroup>("Canvas/InGameHud/Controlls").alpha);
+        Assert.Equal(1, Saved("ElectricAttack"));
+        Do("send " + Controls + "ElectricAttack Click");
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag(Tags.ElectricTarget).Length);
+        Do("send Canvas/InGameHud/ElectricTarget(Clone) Click", "wait 2.6");
         Assert.Equal(0, Saved("ElectricAttack"));
         Assert.True(Locked("ElectricAttack"));
         NoErrors();
