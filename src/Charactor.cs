@@ -117,7 +117,7 @@ public class Charactor : Animal
 		{
 			SingletonForScripts<QuestManager>.Instance.CheckCompletedActivity("Survival", "ElectricAttack");
 		}
-		Invoke ("initNewAndDestroyOld", 8f);
+		levelManager.StartCoroutine (initNewAndDestroyOld (name));
 		// The Dead tag is what EatObject checks before it takes bites.
 		gameObject.tag = "Dead";
 		PlayAnimation ("Death");
@@ -181,7 +181,7 @@ public class Charactor : Animal
 						}
 						else
 						{
-							Invoke ("initNewAndDestroyOld", 8f);
+							levelManager.StartCoroutine (initNewAndDestroyOld (name));
 						}
 
 						Destroy (HealthSystem);
@@ -243,7 +243,7 @@ public class Charactor : Animal
 					IsDeath = true;
 					levelManager.IncreaseInXp (Constants.XpKillAnimal);
 					QuestKillDataSend();
-					Invoke ("initNewAndDestroyOld", 8f);
+					levelManager.StartCoroutine (initNewAndDestroyOld (name));
 					Destroy (HealthSystem);
 					// Here the boss is recognised by the EnemyBoss tag, not by its name.
 					if (GetComponent<Controller> () != null && !gameObject.CompareTag ("EnemyBoss")) { 
@@ -264,8 +264,9 @@ public class Charactor : Animal
 
 		}
 	}
-	private void initNewAndDestroyOld()
+	private System.Collections.IEnumerator initNewAndDestroyOld(string name)
 	{
+		yield return new WaitForSeconds (8f);
 		// A respawn needs a scene object named after the prefab plus "Area". Without one, nothing
 		// respawns. The new copy is placed within -20..19 on x and -40..39 on z around that
 		// object.

@@ -10,9 +10,10 @@ public class HuntingTests : GameTest
     const string Bar = "EnemyHealthBar(Clone)/HealthBar/";
 
     [Theory]
-    [InlineData("Rabbit", -90f, 2.7f, Tags.Dead, "Eat", -25f, 0f)]
-    [InlineData("Leopard", -135f, 5.1f, "JoinClan", "JoinClan", -80f, -60f)]
-    public void HuntingAnAnimalInRangeEmptiesItsBarsGivesXpAndItRespawnsInItsArea(string animal, float yaw, float walk, string deadTag, string button, float areaX, float areaZ)
+    [InlineData("Rabbit", -90f, 2.7f, Tags.Dead, "Eat", -25f, 0f, false)]
+    [InlineData("Rabbit", -90f, 2.7f, Tags.Dead, "Store", -25f, 0f, true)]
+    [InlineData("Leopard", -135f, 5.1f, "JoinClan", "JoinClan", -80f, -60f, true)]
+    public void HuntingAnAnimalInRangeEmptiesItsBarsGivesXpAndItRespawnsInItsArea(string animal, float yaw, float walk, string deadTag, string button, float areaX, float areaZ, bool gone)
     {
         PlayAfterTutorial();
         GameObject prey = Find("AllAnimals/" + animal);
@@ -31,12 +32,16 @@ public class HuntingTests : GameTest
         Assert.InRange(UserPrefs.CurrentLevelXP, Constants.XpKillAnimal + 6f, Constants.XpKillAnimal + 12f);
         Assert.Null(Find("EnemyHealthBar(Clone)"));
         Assert.NotNull(Find(Controls + button));
+        if (gone)
+        {
+            Do("send " + Controls + button + " Click");
+        }
 
         Do("wait 8");
         GameObject fresh = GameObject.FindGameObjectsWithTag(Tags.Enemy).Single(a => a.name == animal && a.transform.parent == null);
         Assert.InRange(fresh.transform.position.x, areaX - 20f, areaX + 19f);
         Assert.InRange(fresh.transform.position.z, areaZ - 40f, areaZ + 39f);
-        Assert.Equal(deadTag, prey.tag);
+        Assert.Equal(gone ? null : deadTag, prey ? prey.tag : null);
         NoErrors();
     }
 
