@@ -242,6 +242,7 @@ public class Controller : Animal
         // Constants.PlayerMakeDamage, and dexterity 3 takes 1 away.
         setDamageAmount(Constants.PlayerMakeDamage + (UserPrefs.dexterity - 4));
         RunSpeed = Constants.PlayerRunSpeed + (UserPrefs.Agility - 4);
+        SprintSpeed = RunSpeed;
 
         PlayerPosition = transform.position;
 
@@ -1714,6 +1715,7 @@ public class Controller : Animal
         if (UserPrefs.ElectricAttack > 0)
         {
             UserPrefs.ElectricAttack -= 1;
+            UserPrefs.Save();
         }
 
         if (UserPrefs.ElectricAttack == 0)
@@ -1782,6 +1784,7 @@ public class Controller : Animal
         down = true;
         smoothTransition();
 
+        activeElectricAttack = false;
         HideTargetButton();
     }
 

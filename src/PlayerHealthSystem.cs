@@ -59,6 +59,7 @@ public class PlayerHealthSystem : MonoBehaviour {
 		else
 		{
 			DeathTimerText.text=string.Empty;
+			deathTimerStarted=false;
 			Update_IncreaseHelath();
 		}
 		SetSystem ();
@@ -146,6 +147,7 @@ public class PlayerHealthSystem : MonoBehaviour {
 			{
 				CurrentHealth=MaxHealth;
 			}
+			StatsOf.GetComponent<Controller>().setHealth(CurrentHealth);
 		}
 	}
 	
