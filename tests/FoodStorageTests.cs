@@ -42,6 +42,7 @@ public class FoodStorageTests : GameTest
 
         Do("send " + Panel + "Eat Click");
         Assert.Equal("89/100", Get<Text>(Panel + "StorageText").text);
+        Assert.Equal(17, System.Array.FindAll(Get<VolumeSetting>(Panel + "StorageBar").AllBars, bar => bar.alpha == 1f).Length);
         Assert.Equal(1f, Get<Image>(Panel + "Hunger").fillAmount);
         Assert.Equal(1f, Hunger(Tags.Player));
         Assert.Equal(1f, Hunger(Tags.PlayerPartner));
