@@ -19,8 +19,6 @@ public class KidStatBarHandler : MonoBehaviour {
    public bool isHealth;
     void Start()
     {
-        // Needs at least MaxVolume + 1 CanvasGroup children, since index MaxVolume is written at
-        // the top end.
         AllBars = FillBar.GetComponentsInChildren<CanvasGroup>();
         foreach(CanvasGroup CG in AllBars)
         {
@@ -70,7 +68,7 @@ public class KidStatBarHandler : MonoBehaviour {
         else
         {
             CurrentVolume = MaxVolume;
-            AllBars[CurrentVolume].alpha = 1f;
+            AllBars[CurrentVolume - 1].alpha = 1f;
         }
         GetVolume();
     }
@@ -95,6 +93,7 @@ public class KidStatBarHandler : MonoBehaviour {
         if (Evolve == false)
         {
             UserPrefs.GameVolume = CurrentVolume;
+            UserPrefs.Save();
         }
         finalVolume = (CurrentVolume * 1f) / (MaxVolume * 1f);
         return finalVolume;

@@ -36,9 +36,7 @@ public class SettingUI : MonoBehaviour {
 
     void OnEnable()
     {
-        // Converts the music source volume (0 to 1) back into volume steps by scaling with
-        // VolumeSetting.MaxVolume, e.g. 0.5 with MaxVolume 19 gives (int)9.5 = 9.
-        UserPrefs.GameVolume = (int)(SingletonForScripts<SoundManager>.Instance.BackgroundSoundSource.volume * (VolumeController.GetComponent<VolumeSetting>().MaxVolume * 1f));
+        VolumeController.GetComponent<VolumeSetting>().CurrentVolume = UserPrefs.GameVolume;
         // Refreshes every toggle and selector from the saved prefs each time the screen opens.
         SetState();
     }

@@ -37,6 +37,7 @@ public class SoundManager : MonoBehaviour
         UserPrefs.Load();
         ApplySound();
         ApplyMusic();
+        setAllVolume(UserPrefs.GameVolume / 19f);
         BackgroundSoundSource.Play();
     }
 

@@ -40,11 +40,13 @@ public class SettingsTests : GameTest
         sound = Object.FindObjectOfType<SoundManager>();
         Assert.True(sound.EffectSoundSource.mute);
         Assert.True(sound.BackgroundSoundSource.mute);
+        Assert.Equal(18f / 19f, sound.BackgroundSoundSource.volume, 4);
         Assert.Equal(LightShadows.None, Get<Light>("Sun").shadows);
         Assert.False(Get<QualitySetting>("LevelManager").Blood);
         Do("send Canvas/Quest/Quit Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/SettingsTab Click",
             "send " + Panel + "SoundOn Click", "send " + Panel + "ShadowOff Click");
         Assert.False(sound.EffectSoundSource.mute);
+        Assert.Equal(18, System.Array.FindAll(Get<VolumeSetting>(Panel + "Volume").AllBars, bar => bar.alpha == 1f).Length);
         Assert.Equal(LightShadows.Soft, Get<Light>("Sun").shadows);
         UserPrefs.Load();
         Assert.True(UserPrefs.isSound && UserPrefs.isShadow);
@@ -57,7 +59,7 @@ public class SettingsTests : GameTest
     {
         OpenSettings();
         VolumeSetting volume = Get<VolumeSetting>(Panel + "Volume");
-        Do("send " + Panel + "VolumeDown Click");
+        Do("send " + Panel + "VolumeUp Click", "send " + Panel + "VolumeDown Click");
         Assert.Equal(18, System.Array.FindAll(volume.AllBars, bar => bar.alpha == 1f).Length);
         Do("send " + Panel + "VolumeUp Click");
         Assert.Equal(19, volume.CurrentVolume);
