@@ -38,6 +38,7 @@ public class LevelManager : MonoBehaviour
             GameObject popUp = (GameObject)Instantiate(Resources.Load(LevelUpPopUpPath));
             popUp.GetComponent<PopUp>().XpPopUp = true;
             popUp.GetComponent<PopUp>().Value = (int)xp;
+            GameObject.Find("LevelText").GetComponentInChildren<Text>().text = (UserPrefs.CurrentLevel + 1).ToString();
         }
     }
 

@@ -23,6 +23,7 @@ public class LevelTests : GameTest
         Assert.Equal("2", Get<Text>("LevelUp(Clone)/Level").text);
         Assert.Equal(1, UserPrefs.CurrentLevel);
         Assert.Equal(1f, UserPrefs.CurrentLevelXP);
+        Assert.Equal("2", Get<Text>("Canvas/InGameHud/StatusHud/LevelText/Value").text);
 
         Do("send LevelUp(Clone)/OK Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/EvolveTab Click",
             "send Canvas/MainMenu/Evolve/Agility/Add Click");
@@ -39,12 +40,12 @@ public class LevelTests : GameTest
     }
 
     [Theory]
-    [InlineData("Agility", 6, 3, 7, 0, false)]
-    [InlineData("Dexterity", 17, 9, 18, 1, false)]
-    [InlineData("Vitality", 10, 10, 11, 5, false)]
-    [InlineData("Dexterity", 6, 2, 6, 2, true)]
-    [InlineData("Vitality", 19, 50, 19, 50, false)]
-    public void EvolvePaysTheCostCountedFromFourUpToTheCap(string stat, int value, int gems, int raised, int left, bool outOfGems)
+    [InlineData("Agility", 6, 3, 7, 0, false, "3 Gems")]
+    [InlineData("Dexterity", 17, 9, 18, 1, false, "9 Gems")]
+    [InlineData("Vitality", 10, 10, 11, 5, false, "5 Gems")]
+    [InlineData("Dexterity", 6, 2, 6, 2, true, "3 Gems")]
+    [InlineData("Vitality", 19, 50, 19, 50, false, "Max")]
+    public void EvolvePaysTheCostCountedFromFourUpToTheCap(string stat, int value, int gems, int raised, int left, bool outOfGems, string label)
     {
         System.Reflection.FieldInfo field = typeof(UserPrefs).GetField(stat == "Agility" ? stat : stat.ToLower());
         field.SetValue(null, value);
@@ -52,6 +53,7 @@ public class LevelTests : GameTest
         Do("send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/EvolveTab Click",
             "send Canvas/MainMenu/Evolve/" + stat + "/Add Click");
         Assert.Equal(outOfGems, Find("OutOfGems(Clone)") != null);
+        Assert.Equal(label, Get<Text>("Canvas/MainMenu/Evolve/" + stat + "/Upgrade").text);
         UserPrefs.Load();
         Assert.Equal(raised, field.GetValue(null));
         Assert.Equal(left, UserPrefs.Gems);
