@@ -64,6 +64,7 @@ public class ColorPicker : MonoBehaviour {
             GameObject.FindWithTag("Player").transform.FindChild("LeopardMesh").GetComponent<SkinnedMeshRenderer>().material.color = finalColor;
             UserPrefs.Gems -= 5;
             UserPrefs.Save();
+            GameObject.FindWithTag("Player").GetComponent<Controller>().SaveData();
             Instantiate(Resources.Load("UI/Purchase Successfully"));
         }else
         {
@@ -92,5 +93,6 @@ public class ColorPicker : MonoBehaviour {
             SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("Female", "female-selected");
             SingletonForScripts<UIReferenceManager>.Instance.ChnageSpriteTo("Male", "male-up");
         }      
+        GameObject.FindWithTag("Player").GetComponent<Controller>().SaveData();
     }
 }

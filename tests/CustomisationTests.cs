@@ -6,7 +6,6 @@ using Xunit;
 public class CustomisationTests : GameTest
 {
     const string Panel = "Canvas/MainMenu/Customization/";
-    const string Entry = "Canvas/InGameHud/PlayerStatsArea/Player1(Clone)/";
 
     void OpenCustomisation(int gems)
     {
@@ -25,18 +24,18 @@ public class CustomisationTests : GameTest
     {
         OpenCustomisation(10);
         Assert.NotNull(Find("Ridge/ColorCamera"));
-        Do("send " + Panel + "Gold Click");
+        Do("send " + Panel + "Female Click", "send " + Panel + "Gold Click");
         Assert.Equal("FFCC66", Get<Image>(Panel + "Preview").color.ToHexStringRGB());
         Assert.Equal("FFCC66", Fur());
 
-        Do("send " + Panel + "Apply Click", "send " + Panel + "Female Click");
+        Do("send " + Panel + "Apply Click");
         Assert.NotNull(Find("Purchase Successfully(Clone)"));
         Assert.Null(Find("Ridge/ColorCamera"));
         Assert.Equal("female-selected", Get<Image>(Panel + "Female").sprite.name);
         Assert.Equal("male-up", Get<Image>(Panel + "Male").sprite.name);
         Assert.Equal(Vector3.one, Find("Ridge").transform.localScale);
 
-        Do("send \"Purchase Successfully(Clone)/OK\" Click", "send Canvas/MainMenu/Exit Click", "send " + Entry + "Open Click", "send " + Entry + "Close Click");
+        Do("send \"Purchase Successfully(Clone)/OK\" Click");
         Restart();
         Assert.Equal(5, UserPrefs.Gems);
         Assert.Equal("FFCC66", Fur());
@@ -49,6 +48,9 @@ public class CustomisationTests : GameTest
         Assert.Equal("FFFFFF", Get<Image>(Panel + "Preview").color.ToHexStringRGB());
         Assert.Equal(1.2f, Find("Ridge").transform.localScale.x);
         Assert.Equal(5, UserPrefs.Gems);
+        Restart();
+        Assert.False(Get<Controller>("Ridge").isFemale);
+        Assert.Equal("FFFFFF", Fur());
         NoErrors();
     }
 
