@@ -90,6 +90,7 @@ public class PopUp : MonoBehaviour
                 }
                 // The toggle flips on every close, so an ad is shown on every other close.
                 UserPrefs.ShowAdToggle = !UserPrefs.ShowAdToggle;
+                UserPrefs.Save();
                 Destroy(gameObject);
                 SingletonForScripts<UIReferenceManager>.Instance.MainMenuReferance.SetActive(false);
                 SingletonForScripts<UIReferenceManager>.Instance.ShowHud();
@@ -112,6 +113,7 @@ public class PopUp : MonoBehaviour
                     SingletonForScripts<AdsManager>.Instance.DisplayAd();
                 }
                 UserPrefs.ShowAdToggle = !UserPrefs.ShowAdToggle;
+                UserPrefs.Save();
                 // At quest number 0 or below, the tutorial flow ends. Setting the quest number to
                 // 100 stops this branch from running again.
                 if(UserPrefs.TutorialQuestNumber <=0)
@@ -204,6 +206,7 @@ public class PopUp : MonoBehaviour
                 SingletonForScripts<AdsManager>.Instance.DisplayAd();
             }
             UserPrefs.ShowAdToggle = !UserPrefs.ShowAdToggle;
+            UserPrefs.Save();
 			SingletonForScripts<GameManager>.Instance.LoadLevel (0);
 			break;
         case "WatchVideo":

@@ -19,7 +19,8 @@ public class AdsTests : GameTest
         PlayAfterTutorial();
         for (int i = 0; i < 4; i++)
         {
-            Do("send Canvas/InGameHud/Controlls/PowerAttack/lock Click", "wait 1", "send Buy(Clone)/Cancel Click", "wait 5");
+            Do("send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/Exit Click",
+                "send Canvas/InGameHud/Controlls/PowerAttack/lock Click", "wait 1", "send Buy(Clone)/Cancel Click", "wait 5");
             Assert.Equal(ads * ((i + 1) / 2), Count("----------- Show MoPub Ad State: "));
             Assert.Equal(i % 2 == 0, UserPrefs.ShowAdToggle);
         }

@@ -59,6 +59,7 @@ public class PopUpTests : GameTest
         Assert.False(PopUpOpen());
         Assert.Equal(level == 1, GameObject.FindWithTag(Tags.Player) != null);
         Assert.False(UserPrefs.InProcess);
+        Assert.True(UserPrefs.ShowAdToggle);
         NoErrors();
     }
 

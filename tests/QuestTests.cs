@@ -41,6 +41,7 @@ public class QuestTests : GameTest
         Assert.Equal(12, UserPrefs.Gems);
         Assert.Equal(1, UserPrefs.CompletedActivities);
         Assert.False(UserPrefs.InProcess);
+        Assert.True(UserPrefs.ShowAdToggle);
         NoErrors();
     }
 
