@@ -64,8 +64,10 @@ public class QuestManager : MonoBehaviour
 
     void Update()
     {
-        // Paused time (menus, pop-ups) is added to ActivityTimer on resume, so it is not checked then.
-        if (UserPrefs.InProcess && Time.timeScale > 0 && System.DateTime.Now > UserPrefs.ActivityTimer)
+        // Paused time (menus, pop-ups) is added to ActivityTimer on resume, so it is not checked then;
+        // nor before the player's health is set (Controller.setHelathForAll), which the next quest's checks read.
+        if (UserPrefs.InProcess && Time.timeScale > 0 && System.DateTime.Now > UserPrefs.ActivityTimer
+            && GameObject.FindWithTag(Tags.Player) && GameObject.FindWithTag(Tags.Player).GetComponent<Controller>().PlayerHealth)
         {
             EndActivity();
             GetComponent<LevelManager>().ShowPopup("Time is up. The activity failed.");

@@ -65,12 +65,14 @@ public class QuestTests : GameTest
     [Fact]
     public void ASavedQuestPastItsTimeFails()
     {
+        UserPrefs.CompletedActivities = 1;
         UserPrefs.InProcess = true;
-        UserPrefs.ActivityName = "Water";
+        UserPrefs.ActivityName = "Rabbit";
         UserPrefs.ActivityTimer = DateTime.Now.AddMinutes(-1);
         PlayAfterTutorial(false);
         Assert.Equal("Time is up. The activity failed.", Shown("MessagePopUp(Clone)/Message"));
-        Assert.NotNull(Find("Canvas/Quest"));
+        Do("send MessagePopUp(Clone)/OK Click", "wait 1");
+        Assert.Equal("Hunt 2 rabbits.", Shown("Canvas/Quest/Description"));
         Assert.True(Playable());
         UserPrefs.Load();
         Assert.False(UserPrefs.InProcess);
