@@ -96,8 +96,6 @@ public class FoodStorage : MonoBehaviour {
 		StorageBar.CurrentVolume = storedFood;
 		// 19 units times 5.26 is about 100, so the text shows a percentage.
 		storageBarText.text = Mathf.RoundToInt(storedFood*5.26f) + "/100";
-		foreach(CanvasGroup CG in StorageBar.AllBars)
-		CG.alpha = 0f;
 		StorageBar.SetStartVolume();
 	}
 

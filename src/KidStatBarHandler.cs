@@ -43,9 +43,9 @@ public class KidStatBarHandler : MonoBehaviour {
     }
     public void SetStartVolume()
     {
-        for (int i = 0; i < CurrentVolume; i++)
+        for (int i = 0; i < AllBars.Length; i++)
         {
-            AllBars[i].alpha = 1f;
+            AllBars[i].alpha = i < CurrentVolume ? 1f : 0f;
         }
     }
     public void IncreaseInVolume()
