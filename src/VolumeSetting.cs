@@ -6,17 +6,7 @@ public class VolumeSetting : KidStatBarHandler
 
     public new void ShowUpgradPoint()
     {
-        if (isAgility)
-        {
-            UpgradText.text = CurrentVolume > 18 ? "Max" : Constants.Agility_Cost[CurrentVolume - 4] + " Gems";
-        }
-        else if (isDexterity)
-        {
-            UpgradText.text = CurrentVolume > 18 ? "Max" : Constants.Dexterity_Cost[CurrentVolume - 4] + " Gems";
-        }
-        else if (isVitality)
-        {
-            UpgradText.text = CurrentVolume > 18 ? "Max" : Constants.Vitality_Cost[CurrentVolume - 4] + " Gems";
-        }
+        int[] cost = isAgility ? Constants.Agility_Cost : isDexterity ? Constants.Dexterity_Cost : Constants.Vitality_Cost;
+        UpgradText.text = CurrentVolume > 18 ? "Max" : cost[CurrentVolume - 4] + " Gems";
     }
 }
