@@ -48,13 +48,22 @@ public class ClanTests : GameTest
         Do("send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/PrideTab Click", "send Canvas/MainMenu/Clan/ClanButton Click");
     }
 
+    void RowsStayAfterARestart()
+    {
+        string rows = Rows();
+        Restart();
+        Do("send Canvas/Quest/Quit Click");
+        OpenClanMenu();
+        Assert.Equal(rows, Rows());
+    }
+
     void WalkToTheLoner()
     {
         Do("send Canvas/Quest/Quit Click", "axis Horizontal 1", "wait 1.93", "axis Horizontal 0", "axis Vertical 1", "wait 3.1", "axis Vertical 0",
             "send Canvas/InGameHud/Controlls/JoinClan Click");
     }
 
-    internal static string Rows()
+    static string Rows()
     {
         string rows = "";
         foreach (ClanMemberInfo row in Find(Row.TrimEnd('/')).GetComponentsInChildren<ClanMemberInfo>())
@@ -76,11 +85,7 @@ public class ClanTests : GameTest
         Assert.Equal(2, UserPrefs.ActiveClanMembers);
         Assert.Equal(recruit.name, Get<Text>(Row + "KidToClan0/Name").text);
         Assert.Equal("female", Get<Image>(Row + "KidToClan0/Gender").sprite.name);
-        string rows = Rows();
-        Restart();
-        Do("send Canvas/Quest/Quit Click");
-        OpenClanMenu();
-        Assert.Equal(rows, Rows());
+        RowsStayAfterARestart();
         NoErrors();
     }
 
@@ -115,11 +120,7 @@ public class ClanTests : GameTest
         Assert.Null(Find(Row + "Member1/Unlock"));
         Assert.NotNull(Find(Row + "Member2/Unlock"));
         Assert.Equal("Mating", Get<Text>(Row + "KidToClan1/Process").text);
-        string rows = Rows();
-        Restart();
-        Do("send Canvas/Quest/Quit Click");
-        OpenClanMenu();
-        Assert.Equal(rows, Rows());
+        RowsStayAfterARestart();
         NoErrors();
     }
 
