@@ -37,7 +37,10 @@ public class AdsManager : SingletonForScripts<AdsManager>
     }
     void OnEnable()
     {
-        _instance = this;
+        if (_instance == null)
+        {
+            _instance = this;
+        }
     }
     void OnDestroy()
     {

@@ -32,6 +32,18 @@ public class AdsTests : GameTest
     }
 
     [Fact]
+    public void OnlyOneAdsManagerRemainsAfterGoingBackToTheMainMenu()
+    {
+        for (int i = 0; i < 2; i++)
+        {
+            Play();
+            Do("send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/Home Click", "send Quit(Clone)/Yes Click", "wait 4");
+        }
+        Assert.Single(Engine.SceneObjects(), go => go.GetComponent<AdsManager>() != null);
+        NoErrors();
+    }
+
+    [Fact]
     public void RewardedVideoFindsNoAdAndGivesNoReward()
     {
         PlayAfterTutorial();
