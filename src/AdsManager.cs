@@ -210,6 +210,7 @@ public class AdsManager : SingletonForScripts<AdsManager>
         interstitial.OnAdLoaded += HandleOnAdLoaded;
         //Register a callback with the AdFailedToLoad event.
         interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
+        interstitial.OnAdClosed += HandleOnAdClosed;
 
         interstitial.LoadAd(request);
     }
