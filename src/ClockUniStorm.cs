@@ -107,9 +107,6 @@ public class ClockUniStorm : MonoBehaviour {
         if (use12hourclock == false) {
             //Changes text to user's current time ie. Current Time: 10:10
             ClockText.text = "Current Time:" + uniStormSystem.hourCounter + ":" + uniStormSystem.minuteCounter.ToString("00");
-            // In 24-hour mode this forces heavy rain on every frame, so InstantWeather runs once
-            // per frame for as long as the flag is off.
-            changeWeather(weatherType.HeavyRainNoThunder);
         }
         if (use12hourclock == true)
         {

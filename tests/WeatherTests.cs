@@ -28,8 +28,10 @@ public class WeatherTests : GameTest
         PlayAfterTutorial();
         Assert.Equal("Current Time:8:04", Text("Time"));
         Assert.Equal("Date:1/1/2015", Text("Date"));
-        Assert.Equal("Current Weather:Heavy Rain", Text("Weather"));
+        Assert.Equal("Current Weather:Sunny", Text("Weather"));
         Assert.Equal("Current Temperature:70°", Text("Temperature"));
+        Do("send " + Clock.TrimEnd('/') + " changeWeather Foggy", "wait 1");
+        Assert.Equal("Current Weather:Foggy", Text("Weather"));
         Do("axis Horizontal 1", "wait 1.2833", "axis Horizontal 0", "axis Vertical 1", "wait 3.5", "axis Vertical 0",
             "send Canvas/InGameHud/Controlls/Pee Click", "wait 4", "send Canvas/InGameHud/Controlls/Sleep Click", "wait 10");
         DayNightSystem day = Get<DayNightSystem>("WeatherSystem");
