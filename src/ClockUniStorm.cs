@@ -110,16 +110,16 @@ public class ClockUniStorm : MonoBehaviour {
         }
         if (use12hourclock == true)
         {
-            //If it is 12 or earlier than display a clock with AM at the end
-            if (uniStormSystem.hourCounter <= 12)
+            //If it is before noon than display a clock with AM at the end, midnight as 12
+            if (uniStormSystem.hourCounter < 12)
             {                
-                ClockText.text = "Current Time:" + uniStormSystem.hourCounter + ":" + uniStormSystem.minuteCounter.ToString("00") + " AM";
+                ClockText.text = "Current Time:" + (uniStormSystem.hourCounter == 0 ? 12 : uniStormSystem.hourCounter) + ":" + uniStormSystem.minuteCounter.ToString("00") + " AM";
             }
-            //If it is 1pm or later than display PM at the end of the clock.
-            if (uniStormSystem.hourCounter >= 13)
+            //If it is noon or later than display PM at the end of the clock.
+            if (uniStormSystem.hourCounter >= 12)
             {                
                 // Hours 13 and up subtract 12. For example, hour 15 with minute 5 shows "3:05 PM".
-                ClockText.text = "Current Time:" + (uniStormSystem.hourCounter - 12) + ":" + uniStormSystem.minuteCounter.ToString("00") + " PM";
+                ClockText.text = "Current Time:" + (uniStormSystem.hourCounter == 12 ? 12 : uniStormSystem.hourCounter - 12) + ":" + uniStormSystem.minuteCounter.ToString("00") + " PM";
             }
         }
         

@@ -65,6 +65,8 @@ public class WeatherTests : GameTest
     [Theory]
     [InlineData(9 * 60 + 30, "Current Time:9:30 AM")]
     [InlineData(15 * 60 + 5, "Current Time:3:05 PM")]
+    [InlineData(12 * 60 + 10, "Current Time:12:10 PM")]
+    [InlineData(10, "Current Time:12:10 AM")]
     public void TwelveHourClockShowsAmOrPm(int minutes, string time)
     {
         PlayAfterTutorial();
