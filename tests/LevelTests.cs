@@ -61,6 +61,7 @@ public class LevelTests : GameTest
         UserPrefs.Load();
         Assert.Equal(raised, field.GetValue(null));
         Assert.Equal(left, UserPrefs.Gems);
+        Assert.EndsWith("\n" + (16 + UserPrefs.vitality), Get<Text>("Canvas/MainMenu/Evolve/Values").text);
         NoErrors();
     }
 
