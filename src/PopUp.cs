@@ -124,7 +124,8 @@ public class PopUp : MonoBehaviour
                     }
                     Time.timeScale = 1;
                     UserPrefs.TutorialQuestNumber = 100;
-                    // This break leaves the switch without destroying the pop-up.
+                    SingletonForScripts<UIReferenceManager>.Instance.ShowHud ();
+                    Destroy (gameObject);
                     break;
                 }
                 else

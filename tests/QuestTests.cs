@@ -126,6 +126,8 @@ public class QuestTests : GameTest
 
         Do("send Canvas/Tutorial/QuestComplete(Clone)/QuestCompleteCross Click");
         Assert.Null(Find("Canvas/Tutorial"));
+        Assert.DoesNotContain(Engine.SceneObjects(), go => go.GetComponent<PopUp>() != null);
+        Assert.Equal(1f, Get<CanvasGroup>("Canvas/InGameHud/Controlls").alpha);
         Assert.Null(Find("tutorialAnimals"));
         Assert.NotNull(Find("AllAnimals"));
         Assert.Equal("Drink water 2 times.", Shown("Canvas/Quest/Description"));
