@@ -37,7 +37,10 @@ public class AdsManager : SingletonForScripts<AdsManager>
     }
     void OnEnable()
     {
-        _instance = this;
+        if (_instance == null)
+        {
+            _instance = this;
+        }
     }
     void OnDestroy()
     {
@@ -207,6 +210,7 @@ public class AdsManager : SingletonForScripts<AdsManager>
         interstitial.OnAdLoaded += HandleOnAdLoaded;
         //Register a callback with the AdFailedToLoad event.
         interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
+        interstitial.OnAdClosed += HandleOnAdClosed;
 
         interstitial.LoadAd(request);
     }
