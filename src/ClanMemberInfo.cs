@@ -210,8 +210,7 @@ public class ClanMemberInfo : MonoBehaviour
                 #region Mate
 
                 case "Mate":
-                    // Timer end time = now + 2 hours. TimeFormatString shows only minutes and
-                    // seconds, so time beyond an hour is not displayed.
+                    // Timer end time = now + 2 hours.
                     PrepareTime("Hour", 2);
 
                     UserPrefs.ClanMemberStat[index].isMate = isCounting = true;
@@ -422,8 +421,7 @@ public class ClanMemberInfo : MonoBehaviour
 
     private string TimeFormatString(TimeSpan time)
     {
-        // Only minutes and seconds are shown. For example, 1 h 5 min 3 s displays as "05:03".
-        return string.Format("{0:00}:{1:00}", time.Minutes, time.Seconds);
+        return string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
     }
 
     private TimeSpan RemainingTime(DateTime endTime)

@@ -194,8 +194,7 @@ public class Kid : MonoBehaviour {
 
     string TimeFormatString(System.TimeSpan time)
     {
-          // Shows minutes and seconds only; hours are dropped, so 1h 05m 03s shows as 05:03.
-          return string.Format("{0:00}:{1:00}", time.Minutes, time.Seconds);
+          return string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
     }
     System.TimeSpan RemainingTime(System.DateTime endTime)
     {

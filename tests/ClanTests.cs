@@ -148,7 +148,7 @@ public class ClanTests : GameTest
         Do("send Canvas/Quest/Play Click", "send " + Row + "KidToClan0/Mate Click");
         OpenClanMenu();
         Assert.Equal("Mating", Get<Text>(Row + "KidToClan0/Process").text);
-        Assert.StartsWith("59:", Get<Text>(Row + "KidToClan0/RemainingTime").text);
+        Assert.StartsWith("01:59:", Get<Text>(Row + "KidToClan0/RemainingTime").text);
         Assert.Equal(0.5f, Get<CanvasGroup>(Row + "KidToClan0").alpha);
         Assert.Null(Find(Row + "KidToClan0/Mate"));
 
@@ -225,7 +225,7 @@ public class ClanTests : GameTest
         Do("send " + Second + "Open Click", "send " + Second + "StatsPanel/Remove Click", "wait 1");
         Assert.Equal(2, UserPrefs.ActiveClanMembers);
         Do("send " + Second + "Open Click", "send " + Second + "StatsPanel/NameField EndEdit Luna", "send " + Second + "Close Click");
-        Assert.Null(Find("Willow"));
+        Assert.Equal(Tags.PlayerPartnerUnJoined, Find("Willow").tag);
         Assert.Equal("Luna", Find("Luna").GetComponent<Controller>().Name);
         OpenClanMenu();
         Assert.False(Get<CanvasGroup>(Row + "KidToClan0").interactable);
