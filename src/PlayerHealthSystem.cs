@@ -238,8 +238,6 @@ public class PlayerHealthSystem : MonoBehaviour {
 			UserPrefs.Save();
 			StatsOf.gameObject.tag="PlayerPartnerUnJoined";
 			Destroy(gameObject);
-			// StatsOf is a GameObject, so this destroys the whole animal, not a component.
-			Destroy(StatsOf);
 		} 
 		
 	}

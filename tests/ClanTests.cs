@@ -196,7 +196,7 @@ public class ClanTests : GameTest
         Assert.True(UserPrefs.KidStat[0].isGrowing);
         Assert.Equal(0, UserPrefs.ClanMemberStat[4].raisingKid);
         Do("send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/PrideTab Click", "send Canvas/MainMenu/Clan/KidsButton Click");
-        Assert.StartsWith("59:", Get<Text>("Canvas/KidMenu/Cards/NewKid0/Timer").text);
+        Assert.StartsWith("01:59:", Get<Text>("Canvas/KidMenu/Cards/NewKid0/Timer").text);
         Assert.Equal(0.5f, Get<CanvasGroup>("Canvas/KidMenu/Cards/NewKid0").alpha);
         NoErrors();
     }
