@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Saved per-slot clan state. Slot index matches ClanMemberInfo.index, and slot 0 is the player.
 /// </summary>
-public class ClanMemberStat : MonoBehaviour
+public class ClanMemberStat
 {
     public bool isMate;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Per-kid save data; levels are 0 to 1 fractions used directly as bar fill amounts.
 /// </summary>
-public class KidStat : MonoBehaviour {
+public class KidStat {
 
 	public float GrowthLevel;
     public float HealthLevel;
