@@ -138,7 +138,7 @@ public class PlyerSaveData : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Updates the entry whose ID field contains ID, or else appends one under the key Count+1.
+	/// Updates the entry whose ID field is ID, or else appends one under the key Count+1.
 	/// </summary>
 	public void SaveUnit(string ID,string Name,string Gender,Vector3 StartPosition,string tintColor)
 	{
@@ -146,9 +146,7 @@ public class PlyerSaveData : MonoBehaviour {
 		count = PlayerRecord.Count;
 		RecordString = ID + "|" + Name + "|" + Gender +"|" + StartPosition.ToString() +"|" + tintColor;
 		for (int i = 0; i < count; i++) {
-			// Contains is a substring test, so an ID that is a prefix of another ID can match the
-			// wrong entry.
-			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0].Contains(ID))
+			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0] == ID)
 			{
 				Debug.Log("This id is there : " + ID);
 				PlayerRecord[(i+1).ToString()] = RecordString;
@@ -167,7 +165,7 @@ public class PlyerSaveData : MonoBehaviour {
 	{
 		count = PlayerRecord.Count;
 		for (int i = 0; i < count; i++) {
-			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0].Contains(ID))
+			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0] == ID)
 			{
 				Debug.Log("This id is there : " + ID);
 				for (int j = i + 1; j < count; j++)

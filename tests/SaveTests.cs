@@ -98,6 +98,25 @@ public class SaveTests : GameTest
     }
 
     [Fact]
+    public void AUnitWhoseKeyBeginsAnotherKeySavesAndLeavesOnlyItsOwnEntry()
+    {
+        const string Third = "Canvas/InGameHud/PlayerStatsArea/Player1(Clone)#3/";
+        ClanTests.SaveGame(1, 4);
+        UserPrefs.PlayerRecord["2"] = "Talon12|Talon|M|(30.0, 0.0, 0.0)|888888";
+        UserPrefs.PlayerRecord["3"] = "Talon1|Talon|F|(40.0, 0.0, 0.0)|CC8844";
+        UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, "Talon12"));
+        UserPrefs.ClanMemberStat.Add(new ClanMemberStat(false, false, true, true, "Talon1"));
+        UserPrefs.ActiveClanMembers = 3;
+        UserPrefs.Save();
+        Play();
+        Do("send Canvas/Quest/Quit Click", "send " + Third + "Open Click", "send " + Third + "Close Click");
+        Assert.Equal("Talon12|Talon|M|(30.0, 0.0, 0.0)|888888", UserPrefs.PlayerRecord["2"]);
+        Do("send " + Third + "Open Click", "send " + Third + "StatsPanel/Remove Click", "wait 1");
+        Assert.Equal(new[] { "Ridge4", "Talon12" }, UserPrefs.PlayerRecord.Values.Cast<string>().Select(r => r.Split('|')[0]).OrderBy(k => k));
+        NoErrors();
+    }
+
+    [Fact]
     public void SaveThenLoadGivesBackListsTablesAndDates()
     {
         DateTime timer = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Local).AddTicks(1234567);
