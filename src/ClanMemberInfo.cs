@@ -189,6 +189,7 @@ public class ClanMemberInfo : MonoBehaviour
                     // The cub spawns 5 to 14 units along x from the cub area, using the integer
                     // Random.Range with an exclusive upper bound.
                     GameObject cub = (GameObject)Instantiate(Resources.Load("WolfPrefabsRagdoll/Cub"), GameObject.Find("Cub Area").transform.position + new Vector3(UnityEngine.Random.Range(5, 15), 0, 0), Quaternion.identity);
+                    levelManager.GetComponent<PlyerSaveData>().Cubs.Add(cub);
                     #endregion
                     levelManager.ShowPopup("Congratulations! \n You got a kid.");
                     InitializeContainer();

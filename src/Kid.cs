@@ -18,7 +18,7 @@ public class Kid : MonoBehaviour {
     public Text timerText;
 
     private GameObject playerGameObject;
-    private GameObject[] AllCubs;
+    private System.Collections.Generic.List<GameObject> AllCubs;
 
 	void Start () {
         playerGameObject = GameObject.FindWithTag("Player");
@@ -27,9 +27,7 @@ public class Kid : MonoBehaviour {
     public void OnEnable()
     {
         SingletonForScripts<GAManager>.Instance.LogDesignEvent("Gameplay:HatcheryMenuShown");
-            // Cubs are matched to cards by position in this array, which assumes the tag search
-            // returns them in the same order as KidStat.
-            AllCubs = GameObject.FindGameObjectsWithTag("Cub");
+            AllCubs = GameObject.FindGameObjectWithTag("LevelManager").GetComponent<PlyerSaveData>().Cubs;
             if (!UserPrefs.KidStat[kidIndex].isDead) { 
                 playerGameObject = GameObject.FindWithTag("Player");
                 // A kid that is growing or in process is shown dimmed and not interactable until
@@ -176,12 +174,12 @@ public class Kid : MonoBehaviour {
 
     void ShiftLaterCards()
     {
+        AllCubs.RemoveAt(kidIndex);
         foreach (Kid card in transform.parent.GetComponentsInChildren<Kid>())
         {
             if (card.kidIndex > kidIndex)
             {
                 card.kidIndex--;
-                card.AllCubs[card.kidIndex] = card.AllCubs[card.kidIndex + 1];
             }
         }
     }

@@ -26,6 +26,7 @@ public class PlyerSaveData : MonoBehaviour {
 	private string Name;
 	private string ID;
 	public List<GameObject> Pride;
+	public List<GameObject> Cubs = new List<GameObject>();
 
 
 	  
@@ -259,9 +260,9 @@ public class PlyerSaveData : MonoBehaviour {
 			// Kids with isGrown of 2 or more spawn grown, at a random x offset of 5 to 14 from Cub
 			// Area.
 			if(UserPrefs.KidStat[i].isGrown >= 2)
-			Instantiate(Resources.Load("WolfPrefabsRagdoll/CubGrown"),GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity);
+			Cubs.Add((GameObject)Instantiate(Resources.Load("WolfPrefabsRagdoll/CubGrown"),GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity));
 			else 
-			Instantiate(Resources.Load("WolfPrefabsRagdoll/Cub"), GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity);
+			Cubs.Add((GameObject)Instantiate(Resources.Load("WolfPrefabsRagdoll/Cub"), GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity));
 		}
 		
 		 

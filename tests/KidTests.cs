@@ -52,12 +52,14 @@ public class KidTests : GameTest
     public void AKidAddedToTheClanBecomesAPartner()
     {
         OpenKidMenu(30, 0, 0, 0);
+        Do("send " + Cards + "NewKid0/GrowNow Click", "wait 1", "send Canvas/KidMenu/Close Click", "send Canvas/InGameHud/StatusHud/Menu Click",
+            "send Canvas/MainMenu/PrideTab Click", "send Canvas/MainMenu/Clan/KidsButton Click");
         Do("send " + Cards + "NewKid1/AddToClan Click", "wait 1");
         Assert.Null(Find(Cards + "NewKid1"));
         Assert.Equal(1, UserPrefs.Kids);
         Assert.Equal(2, UserPrefs.ActiveClanMembers);
         Assert.Contains(GameObject.FindWithTag(Tags.PlayerPartner).name, Constants.Lion_Names);
-        Assert.Single(GameObject.FindGameObjectsWithTag(Tags.Cub));
+        Assert.Equal("CubGrown(Clone)", Assert.Single(GameObject.FindGameObjectsWithTag(Tags.Cub)).name);
         Do("send Canvas/KidMenu/Close Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/PrideTab Click", "send Canvas/MainMenu/Clan/ClanButton Click");
         Assert.Equal(GameObject.FindWithTag(Tags.PlayerPartner).name, Get<Text>("Canvas/SpouseMenu/Members/KidToClan0/Name").text);
         NoErrors();
