@@ -47,6 +47,7 @@ public class KidTimeControl : MonoBehaviour {
                 UserPrefs.KidStat[i].HungerLevel -= 0.2f * (float)((System.DateTime.Now - UserPrefs.KidStat[i].HungerTime).TotalHours / 24);
                 // Schedules a reminder 24 hours ahead under the kid's index.
                 LocalNotification.SendNotification(i, System.TimeSpan.FromHours(24), "Kid Dying", "You kid is dying, come save him from dying.");
+                UserPrefs.KidStat[i].isSendingNotification = true;
                 if (UserPrefs.KidStat[i].HungerLevel <= 0)
                 {
                     UserPrefs.KidStat[i].isHungery = true;
