@@ -26,6 +26,7 @@ public class PlyerSaveData : MonoBehaviour {
 	private string Name;
 	private string ID;
 	public List<GameObject> Pride;
+	public List<GameObject> Cubs = new List<GameObject>();
 
 
 	  
@@ -138,7 +139,7 @@ public class PlyerSaveData : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Updates the entry whose ID field contains ID, or else appends one under the key Count+1.
+	/// Updates the entry whose ID field is ID, or else appends one under the key Count+1.
 	/// </summary>
 	public void SaveUnit(string ID,string Name,string Gender,Vector3 StartPosition,string tintColor)
 	{
@@ -146,9 +147,7 @@ public class PlyerSaveData : MonoBehaviour {
 		count = PlayerRecord.Count;
 		RecordString = ID + "|" + Name + "|" + Gender +"|" + StartPosition.ToString() +"|" + tintColor;
 		for (int i = 0; i < count; i++) {
-			// Contains is a substring test, so an ID that is a prefix of another ID can match the
-			// wrong entry.
-			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0].Contains(ID))
+			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0] == ID)
 			{
 				Debug.Log("This id is there : " + ID);
 				PlayerRecord[(i+1).ToString()] = RecordString;
@@ -167,7 +166,7 @@ public class PlyerSaveData : MonoBehaviour {
 	{
 		count = PlayerRecord.Count;
 		for (int i = 0; i < count; i++) {
-			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0].Contains(ID))
+			if(PlayerRecord[(i+1).ToString()]!= null && PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0] == ID)
 			{
 				Debug.Log("This id is there : " + ID);
 				for (int j = i + 1; j < count; j++)
@@ -261,9 +260,9 @@ public class PlyerSaveData : MonoBehaviour {
 			// Kids with isGrown of 2 or more spawn grown, at a random x offset of 5 to 14 from Cub
 			// Area.
 			if(UserPrefs.KidStat[i].isGrown >= 2)
-			Instantiate(Resources.Load("WolfPrefabsRagdoll/CubGrown"),GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity);
+			Cubs.Add((GameObject)Instantiate(Resources.Load("WolfPrefabsRagdoll/CubGrown"),GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity));
 			else 
-			Instantiate(Resources.Load("WolfPrefabsRagdoll/Cub"), GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity);
+			Cubs.Add((GameObject)Instantiate(Resources.Load("WolfPrefabsRagdoll/Cub"), GameObject.Find("Cub Area").transform.position + new Vector3((float)UnityEngine.Random.Range(5,15),0,0), UnityEngine.Quaternion.identity));
 		}
 		
 		 
