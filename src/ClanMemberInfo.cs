@@ -422,7 +422,7 @@ public class ClanMemberInfo : MonoBehaviour
 
     private string TimeFormatString(TimeSpan time)
     {
-        return string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
+        return string.Format("{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
     }
 
     private TimeSpan RemainingTime(DateTime endTime)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class FoodContainer : MonoBehaviour {
+public class FoodContainer {
 
 	/// <summary>
 	/// Jar capacity is 0 to 5.

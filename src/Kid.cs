@@ -192,7 +192,7 @@ public class Kid : MonoBehaviour {
 
     string TimeFormatString(System.TimeSpan time)
     {
-          return string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
+          return string.Format("{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
     }
     System.TimeSpan RemainingTime(System.DateTime endTime)
     {

@@ -22,7 +22,7 @@ public class PlyerSaveData : MonoBehaviour {
 	
 	private GameObject temp;
 	private int count;
-	private Controller tempClass = new Controller();
+	private Controller tempClass;
 	private string Name;
 	private string ID;
 	public List<GameObject> Pride;
@@ -45,7 +45,7 @@ public class PlyerSaveData : MonoBehaviour {
 			// The ID is the name plus 1 to 14, because the int overload of Random.Range excludes
 			// the upper bound.
 			ID = Name + UnityEngine.Random.Range(1,15);
-			tempClass.DataKey = ID;
+			temp.GetComponent<Controller>().DataKey = ID;
 			RecordString = ID + "|" + Name + "|M|" + PlayerStartPosition.position + "|" + temp.transform.FindChild("LeopardMesh").GetComponentInChildren<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
 			// count is taken before ++, so with an empty table the first entry gets key "1".
 			PlayerRecord.Add((++count).ToString(),RecordString);
