@@ -2201,11 +2201,14 @@ public class Controller : Animal
     {
         if (IsDeath == true)
         {
-            // The second condition can be true while no partner exists. In that case the lookup on
-            // the next line returns null and throws.
+            // The second condition holds when a partner dies while the leader lives: the lead stays
+            // and no revive popup comes.
             if (GameObject.FindGameObjectWithTag("PlayerPartner") || (GameObject.FindGameObjectWithTag("deadPlayer") && GameObject.FindGameObjectWithTag("Player")))
             {
-                GameObject.FindGameObjectWithTag("PlayerPartner").GetComponent<Controller>().setPartnerOrPlayer(true);
+                if (!GameObject.FindGameObjectWithTag("Player"))
+                {
+                    GameObject.FindGameObjectWithTag("PlayerPartner").GetComponent<Controller>().setPartnerOrPlayer(true);
+                }
             }
             else
             {

@@ -71,7 +71,7 @@ public class PlayerHealthSystem : MonoBehaviour {
 		if (StatsOf.tag == "Player" && !pride) {
 			transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().SetTopStats(CurrentSpeed,MaxSpeed,CurrentHealth,MaxHealth,CurrentHunger,MaxHunger,CurrentThirst,MaxThirst);
 		}
-	if (CurrentHealth < 1 ) {
+	if (CurrentHealth < 1 && !pride && (StatsOf.tag == "Player" || !GameObject.FindWithTag("Player"))) {
 						transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().Health.fillAmount=0f;
 
 				}

@@ -106,6 +106,19 @@ public class SurvivalTests : GameTest
     }
 
     [Fact]
+    public void APartnerKilledBesideTheLeaderLeavesTheLeadAndTheTopHealthBar()
+    {
+        SavedPack("Ridge3|Ridge|M|(0.0, 0.0, 0.0)|FFFFFF", "Ember4|Ember|F|(30.0, 0.0, 0.0)|CC8844");
+        Play();
+        Do("send Canvas/Quest/Quit Click", "send Ember gethit 20", "wait 7");
+        Assert.True(Find("Ember").GetComponent<Controller>().IsDeath);
+        Assert.Equal("Ridge", GameObject.FindWithTag(Tags.Player).name);
+        Assert.Equal(1f, Bar("Health"));
+        Assert.Null(Find("Revive(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
     public void ALeaderWhoStarvesBesideAPartnerPassesTheLead()
     {
         SavedPack("Ridge3|Ridge|M|(10.0, 0.0, -9.0)|FFFFFF");
