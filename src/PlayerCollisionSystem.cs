@@ -212,7 +212,6 @@ public class PlayerCollisionSystem : MonoBehaviour
 		if (!_controller.isActive) {	
 			if (other.gameObject.tag=="Water") {
 				this.gameObject.GetComponent<NavMeshAgent>().baseOffset=0.03f;
-				SingletonForScripts<UIReferenceManager> .Instance.HideButton ("ElectricAttack");
 			}
 						return;
 		}

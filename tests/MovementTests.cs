@@ -111,6 +111,21 @@ public class MovementTests : GameTest
     }
 
     [Fact]
+    public void APartnerLeavingTheWaterLeavesThePlayersElectricAttackButton()
+    {
+        UserPrefs.IsTutorialFinished = true;
+        UserPrefs.PlayerRecord["2"] = "Shadow3|Shadow|F|(0.0, 0.0, 20.0)|FFFFFF";
+        UserPrefs.ActiveClanMembers = 2;
+        UserPrefs.Save();
+        Restart();
+        Do("send Canvas/Quest/Quit Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/MapTab Click",
+            "send Canvas/MainMenu/Map/LevelMap/Scroll/MapImage/HomeBlip1 Click", "wait 2");
+        Assert.Equal(new Vector3(17, 0, 0), Find("Shadow").transform.position);
+        Assert.NotNull(Find(Controls + "ElectricAttack"));
+        NoErrors();
+    }
+
+    [Fact]
     public void ADragOnTheTouchPanelTurnsTheCameraAndAPinchZoomsIt()
     {
         SmoothFollow follow = Camera.main.GetComponent<SmoothFollow>();
