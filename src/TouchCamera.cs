@@ -69,8 +69,6 @@ public class TouchCamera : MonoBehaviour {
 						{
 							GetComponent<UnityStandardAssets.Utility.SmoothFollow>().rotationDamping = 10;
 							// Every 60 pixels of horizontal drag adds 1 to RotationY.
-							// oldTouchPositions[0] is never updated during a drag, so the change
-							// keeps adding up from the start point on every frame.
 							GetComponent<UnityStandardAssets.Utility.SmoothFollow>().RotationY += (newTouchPosition.x - oldTouchPositions[0].Value.x)/60;
 						}
 					}
@@ -92,6 +90,7 @@ public class TouchCamera : MonoBehaviour {
 							{
 								GetComponent<UnityStandardAssets.Utility.SmoothFollow>().height = 12;
 							}
+							oldTouchPositions[0] = newTouchPosition;
 						}
 					}
 				}

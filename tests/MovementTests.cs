@@ -132,7 +132,7 @@ public class MovementTests : GameTest
         Do("touch 1300 300", "touch 1420 300", "touch");
         Assert.Equal(0f, follow.RotationY);
 
-        Do("touch 600 300", "touch 720 300", "touch", "wait 2");
+        Do("touch 600 300", "touch 720 300", "wait 1", "touch", "wait 2");
         Assert.Equal(2f, follow.RotationY);
         Near(Quaternion.Euler(0, 2f, 0) * new Vector3(0, 0, -8f) + new Vector3(0, 4.5f, 0), Camera.main.transform.position);
 
