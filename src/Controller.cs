@@ -435,12 +435,9 @@ public class Controller : Animal
 
             if (LockedObject.transform.parent != null)
             {
-                // For a parented target, the distance is measured to the target's world position
-                // run through the parent's InverseTransformVector. This is a direction transform,
-                // not a point transform, and the same value is used as the agent's destination.
-                ElectricObjDistance = Vector3.Distance(transform.position, LockedObject.transform.parent.transform.InverseTransformVector(LockedObject.transform.position));
+                ElectricObjDistance = Vector3.Distance(transform.position, LockedObject.transform.position);
 
-                GetComponent<UnityEngine.NavMeshAgent>().SetDestination(LockedObject.transform.parent.transform.InverseTransformVector(LockedObject.transform.position));
+                GetComponent<UnityEngine.NavMeshAgent>().SetDestination(LockedObject.transform.position);
             }
             else
             {
@@ -1732,7 +1729,7 @@ public class Controller : Animal
         Vector3 targetPosition;
         if (LockedObject.transform.parent != null)
         {
-            targetPosition = LockedObject.transform.parent.transform.InverseTransformVector(target.position);
+            targetPosition = target.position;
         }
         else
         {

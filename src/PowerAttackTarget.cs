@@ -15,10 +15,7 @@ public class PowerAttackTarget : MonoBehaviour {
 		TargetMarkImage = GetComponent<Image>();
 		if(Target.transform.parent!=null)
 		{
-			// With a parent, the child's world position is passed through the parent's
-			// InverseTransformVector before projection, so the mark follows that converted point
-			// and not the raw world position.
-			Tposition = Camera.main.WorldToScreenPoint(Target.transform.parent.transform.InverseTransformVector(Target.transform.FindChild(inSidePlacement).transform.position));
+			Tposition = Camera.main.WorldToScreenPoint(Target.transform.FindChild(inSidePlacement).transform.position);
 		}
 		else
 		{
@@ -31,7 +28,7 @@ public class PowerAttackTarget : MonoBehaviour {
 	{
 		if(Target.transform.parent!=null)
 		{
-			Tposition = Camera.main.WorldToScreenPoint(Target.transform.parent.transform.InverseTransformVector(Target.transform.FindChild(inSidePlacement).transform.position));
+			Tposition = Camera.main.WorldToScreenPoint(Target.transform.FindChild(inSidePlacement).transform.position);
 		}
 		else
 		{

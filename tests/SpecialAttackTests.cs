@@ -31,11 +31,12 @@ public class SpecialAttackTests : GameTest
     public void PowerAttackSpendsACountMarksTheAnimalAndTheFinisherKillsIt()
     {
         PlayWith(10, 1, 1);
+        Find("AllAnimals").transform.rotation = Quaternion.Euler(0, 90, 0);
         GameObject rabbit = Find("AllAnimals/Rabbit");
         Transform player = GameObject.FindWithTag(Tags.Player).transform;
         SmoothFollow follow = Camera.main.GetComponent<SmoothFollow>();
         Assert.False(Locked("PowerAttack"));
-        Walk(-90f, 2.4f);
+        Walk(0f, 2.4f);
         Do("send " + Controls + "PowerAttack Click");
         Assert.Equal(0, UserPrefs.PowerAttack);
         Assert.True(Locked("PowerAttack"));
@@ -43,7 +44,10 @@ public class SpecialAttackTests : GameTest
         Assert.Same(rabbit.transform, follow.target);
         Assert.Equal(0f, Get<CanvasGroup>("Canvas/InGameHud/Controlls").alpha);
 
-        Do("wait 0.5", "send Canvas/InGameHud/PowerAttackTarget(Clone) Click", "send Canvas/InGameHud/PowerAttackTarget(Clone) Click");
+        Do("wait 0.5");
+        Vector3 p1 = Camera.main.WorldToScreenPoint(rabbit.transform.FindChild("p1").position);
+        Assert.True(Vector3.Distance(p1, Get<Image>("Canvas/InGameHud/PowerAttackTarget(Clone)").rectTransform.position) < 1f);
+        Do("send Canvas/InGameHud/PowerAttackTarget(Clone) Click", "send Canvas/InGameHud/PowerAttackTarget(Clone) Click");
         Assert.Equal(Tags.Dead, rabbit.tag);
         Assert.Single(GameObject.FindGameObjectsWithTag(Tags.ElectricTarget));
         Assert.InRange(UserPrefs.CurrentLevelXP, Constants.XpKillAnimal + 6f, Constants.XpKillAnimal + 12f);
@@ -63,6 +67,7 @@ public class SpecialAttackTests : GameTest
     public void ElectricAttackMarksTheAnimalsInSightAndDashesToTheChosenOne()
     {
         PlayWith(10, 1, 2);
+        Find("AllAnimals").transform.rotation = Quaternion.Euler(0, 90, 0);
         GameObject rabbit = Find("AllAnimals/Rabbit");
         Transform player = GameObject.FindWithTag(Tags.Player).transform;
         Do("send " + Controls + "ElectricAttack Click");
