@@ -249,6 +249,12 @@ public class Charactor : Animal
 					if (GetComponent<Controller> () != null && !gameObject.CompareTag ("EnemyBoss")) { 
 						gameObject.tag = "JoinClan";
 					} else {
+						if (gameObject.CompareTag ("EnemyBoss")) {
+							GameObject.FindWithTag ("MainCamera").GetComponent<UnityStandardAssets.ImageEffects.ScreenOverlay> ().enabled = false;
+							GameObject.FindWithTag ("MainCamera").GetComponent<SmoothFollow> ().RotationY = 0;
+							levelManager.IncreaseInXp (Constants.XpKillAnimal * 10);
+							Destroy (gameObject, 3f);
+						}
 						GetComponent<CapsuleCollider> ().enabled = true;
 						GetComponent<Rigidbody> ().isKinematic = true;
 						gameObject.GetComponent<NavMeshAgent> ().enabled = false;

@@ -95,6 +95,22 @@ public class SpecialAttackTests : GameTest
         NoErrors();
     }
 
+    [Fact]
+    public void APowerAttackThatKillsTheBossGivesItsXpAndRemovesIt()
+    {
+        const string Marker = "send Canvas/InGameHud/PowerAttackTarget(Clone) Click";
+        PlayWith(0, 2, 0);
+        GameObject boss = Find("AllAnimals/WolfMaleBoss");
+        Walk(180f, 19.5f);
+        Do("send " + Controls + "PowerAttack Click", "wait 0.5", Marker, Marker, Marker, "wait 5",
+            "send " + Controls + "PowerAttack Click", "wait 0.5", Marker);
+        Assert.Equal(Tags.Dead, boss.tag);
+        Assert.Equal("200", Get<Text>("LevelUp(Clone)/Xp").text);
+        Do("send LevelUp(Clone)/OK Click", "wait 3.5");
+        Assert.False(boss);
+        NoErrors();
+    }
+
     [Theory]
     [InlineData("PowerAttack", 5, "Buy Power Attack for 5 Gems")]
     [InlineData("ElectricAttack", 10, "Buy Electric Attack for 10 Gems")]
