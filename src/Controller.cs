@@ -2060,9 +2060,7 @@ public class Controller : Animal
 
         }
 
-        // This sets RunSpeed, not WalkSpeed, so sprint speed stays on after an attack while the
-        // FOV narrows.
-        RunSpeed = StoreRunSpeed;
+        ResetStamina();
         down = false;
     }
 
