@@ -295,9 +295,6 @@ public class PlayerStatsSystem : MonoBehaviour {
 	
 	void InstanciatePlayerHud(){
 		if(GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea")){
-			// This empty object is replaced by the prefab on the next line, which leaves an extra
-			// empty GameObject in the scene.
-			tempObj = new GameObject();
 			if(!isCub)	tempObj = (GameObject)Instantiate(Resources.Load("UIPrefabs/Player1"));
 			if(isCub)	tempObj = (GameObject)Instantiate(Resources.Load("UIPrefabs/Cub"));
 			tempObj.transform.SetParent(GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea").transform);
