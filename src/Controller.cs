@@ -435,12 +435,9 @@ public class Controller : Animal
 
             if (LockedObject.transform.parent != null)
             {
-                // For a parented target, the distance is measured to the target's world position
-                // run through the parent's InverseTransformVector. This is a direction transform,
-                // not a point transform, and the same value is used as the agent's destination.
-                ElectricObjDistance = Vector3.Distance(transform.position, LockedObject.transform.parent.transform.InverseTransformVector(LockedObject.transform.position));
+                ElectricObjDistance = Vector3.Distance(transform.position, LockedObject.transform.position);
 
-                GetComponent<UnityEngine.NavMeshAgent>().SetDestination(LockedObject.transform.parent.transform.InverseTransformVector(LockedObject.transform.position));
+                GetComponent<UnityEngine.NavMeshAgent>().SetDestination(LockedObject.transform.position);
             }
             else
             {
@@ -1732,7 +1729,7 @@ public class Controller : Animal
         Vector3 targetPosition;
         if (LockedObject.transform.parent != null)
         {
-            targetPosition = LockedObject.transform.parent.transform.InverseTransformVector(target.position);
+            targetPosition = target.position;
         }
         else
         {
@@ -2063,9 +2060,7 @@ public class Controller : Animal
 
         }
 
-        // This sets RunSpeed, not WalkSpeed, so sprint speed stays on after an attack while the
-        // FOV narrows.
-        RunSpeed = StoreRunSpeed;
+        ResetStamina();
         down = false;
     }
 
@@ -2201,11 +2196,14 @@ public class Controller : Animal
     {
         if (IsDeath == true)
         {
-            // The second condition can be true while no partner exists. In that case the lookup on
-            // the next line returns null and throws.
+            // The second condition holds when a partner dies while the leader lives: the lead stays
+            // and no revive popup comes.
             if (GameObject.FindGameObjectWithTag("PlayerPartner") || (GameObject.FindGameObjectWithTag("deadPlayer") && GameObject.FindGameObjectWithTag("Player")))
             {
-                GameObject.FindGameObjectWithTag("PlayerPartner").GetComponent<Controller>().setPartnerOrPlayer(true);
+                if (!GameObject.FindGameObjectWithTag("Player"))
+                {
+                    GameObject.FindGameObjectWithTag("PlayerPartner").GetComponent<Controller>().setPartnerOrPlayer(true);
+                }
             }
             else
             {

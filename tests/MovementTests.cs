@@ -111,13 +111,28 @@ public class MovementTests : GameTest
     }
 
     [Fact]
+    public void APartnerLeavingTheWaterLeavesThePlayersElectricAttackButton()
+    {
+        UserPrefs.IsTutorialFinished = true;
+        UserPrefs.PlayerRecord["2"] = "Shadow3|Shadow|F|(0.0, 0.0, 20.0)|FFFFFF";
+        UserPrefs.ActiveClanMembers = 2;
+        UserPrefs.Save();
+        Restart();
+        Do("send Canvas/Quest/Quit Click", "send Canvas/InGameHud/StatusHud/Menu Click", "send Canvas/MainMenu/MapTab Click",
+            "send Canvas/MainMenu/Map/LevelMap/Scroll/MapImage/HomeBlip1 Click", "wait 2");
+        Assert.Equal(new Vector3(17, 0, 0), Find("Shadow").transform.position);
+        Assert.NotNull(Find(Controls + "ElectricAttack"));
+        NoErrors();
+    }
+
+    [Fact]
     public void ADragOnTheTouchPanelTurnsTheCameraAndAPinchZoomsIt()
     {
         SmoothFollow follow = Camera.main.GetComponent<SmoothFollow>();
         Do("touch 1300 300", "touch 1420 300", "touch");
         Assert.Equal(0f, follow.RotationY);
 
-        Do("touch 600 300", "touch 720 300", "touch", "wait 2");
+        Do("touch 600 300", "touch 720 300", "wait 1", "touch", "wait 2");
         Assert.Equal(2f, follow.RotationY);
         Near(Quaternion.Euler(0, 2f, 0) * new Vector3(0, 0, -8f) + new Vector3(0, 4.5f, 0), Camera.main.transform.position);
 
