@@ -67,8 +67,8 @@ public class Charactor : Animal
 			// Every transform under the named area object, the area root included, becomes a walk
 			// point for the tree.
 			if (WalkAreaName != string.Empty) {
-				Transform[] Temp = GameObject.Find (WalkAreaName).transform.GetComponentsInChildren<Transform> ();
-				foreach (Transform Child in Temp) {
+				Transform[] WalkPoints = GameObject.Find (WalkAreaName).transform.GetComponentsInChildren<Transform> ();
+				foreach (Transform Child in WalkPoints) {
 					AreaList.Value.Add (Child.gameObject);
 				}
 				transform.GetComponent<BehaviorTree> ().SetVariable ("WalkArea", AreaList);	
