@@ -403,12 +403,12 @@ public class Charactor : Animal
 	{
 		// Lion_Names must not be empty. Random.Range with ints excludes the maximum, so the index
 		// stays in range.
-		string S = Constants.Lion_Names [Random.Range (0, Constants.Lion_Names.Length)];
+		string PartnerName = Constants.Lion_Names [Random.Range (0, Constants.Lion_Names.Length)];
 		if (GetComponent<Controller> ().isFemale == false) {
 
 			GameObject Partner = (GameObject)Instantiate (Resources.Load ("Prefabs/SnowLeopard_Player_Partner"), transform.position, transform.rotation);
-			Partner.GetComponent<Controller> ().Name = S;
-			Partner.name = S;
+			Partner.GetComponent<Controller> ().Name = PartnerName;
+			Partner.name = PartnerName;
 			// The save key is this object's name plus a number from 1 to 14, so two partners from
 			// the same animal can share a key.
 			Partner.GetComponent<Controller> ().DataKey = name + Random.Range (1, 15);
@@ -416,8 +416,8 @@ public class Charactor : Animal
 		} else if (GetComponent<Controller> ().isFemale == true) {
 
 			GameObject PartnerFemale = (GameObject)Instantiate (Resources.Load ("Prefabs/SnowLeopard_Player_Partner"), transform.position, transform.rotation);
-			PartnerFemale.GetComponent<Controller> ().Name = S;
-			PartnerFemale.name = S;
+			PartnerFemale.GetComponent<Controller> ().Name = PartnerName;
+			PartnerFemale.name = PartnerName;
 			PartnerFemale.GetComponent<Controller> ().DataKey = name + Random.Range (1, 15);
 			PartnerFemale.GetComponent<Controller> ().SaveData ();
 		}
