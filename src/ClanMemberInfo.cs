@@ -38,10 +38,6 @@ public class ClanMemberInfo : MonoBehaviour
     private GameObject playerGameObject;
     private LevelManager levelManager;
 
-    private static Dictionary<string, int> km;
-
-    private static Dictionary<string, int> kn;
-
     /// <summary>
     /// playerGameObject is set in OnEnable, which Unity runs before Start.
     /// </summary>

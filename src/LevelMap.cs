@@ -73,12 +73,6 @@ public class LevelMap : MonoBehaviour
     private bool setPlayer;
     private Vector3 currentPosition;
 
-    #region Stack API Data
-
-    private static Dictionary<string, int> la;
-    private static Dictionary<string, int> lb;
-    private static Dictionary<string, int> lc;
-    #endregion
     /// <summary>
     /// Fields are filled by GameObject name, so scene object names must match these case labels
     /// exactly, including case. An "Area" object with any other name is ignored and leaves its
