@@ -377,10 +377,10 @@ public class Controller : Animal
     public Vector3 getVector3(string rString)
     {
 
-        string[] temp = rString.Substring(1, rString.Length - 2).Split(',');
-        float x = float.Parse(temp[0]);
-        float y = float.Parse(temp[1]);
-        float z = float.Parse(temp[2]);
+        string[] parts = rString.Substring(1, rString.Length - 2).Split(',');
+        float x = float.Parse(parts[0]);
+        float y = float.Parse(parts[1]);
+        float z = float.Parse(parts[2]);
         Vector3 rValue = new Vector3(x, y, z);
         return rValue;
     }
@@ -1404,21 +1404,21 @@ public class Controller : Animal
                 // returns true when something lies between the two points, so it finds blocked
                 // lines, not clear ones.
                 Collider[] hitColliders = Physics.OverlapSphere(transform.position, 100f);
-                int i = 0;
+                int markedCount = 0;
                 foreach (var hitCollider in hitColliders)
                 {
-                    if (hitCollider.gameObject.tag == "Enemy" && i < 10)
+                    if (hitCollider.gameObject.tag == "Enemy" && markedCount < 10)
                     {
-                        bool visible = Physics.Linecast(transform.position, hitCollider.gameObject.transform.position);
-                        if (visible == true)
+                        bool blocked = Physics.Linecast(transform.position, hitCollider.gameObject.transform.position);
+                        if (blocked == true)
                         {
-                            i++;
+                            markedCount++;
 
-                            GameObject tempObject = (GameObject)Object.Instantiate(Resources.Load("UIPrefabs/ElectricTarget"));
-                            tempObject.transform.SetParent(hud.transform);
+                            GameObject targetMarker = (GameObject)Object.Instantiate(Resources.Load("UIPrefabs/ElectricTarget"));
+                            targetMarker.transform.SetParent(hud.transform);
 
-                            tempObject.transform.localScale = new Vector3(1, 1, 1);
-                            tempObject.GetComponent<ElectricAttakMarkTarget>().Target = hitCollider.transform;
+                            targetMarker.transform.localScale = new Vector3(1, 1, 1);
+                            targetMarker.GetComponent<ElectricAttakMarkTarget>().Target = hitCollider.transform;
                         }
                     }
                 }
@@ -2473,19 +2473,19 @@ public class Controller : Animal
         }
     }
 
-    void placePointonBody(GameObject hud, GameObject c, string value)
+    void placePointonBody(GameObject hud, GameObject body, string placement)
     {
 
 
-        GameObject tempObject = (GameObject)Object.Instantiate(Resources.Load("UIPrefabs/PowerAttackTarget"));
-        tempObject.transform.parent = hud.transform;
-        tempObject.transform.localScale = new Vector3(1, 1, 1);
+        GameObject marker = (GameObject)Object.Instantiate(Resources.Load("UIPrefabs/PowerAttackTarget"));
+        marker.transform.parent = hud.transform;
+        marker.transform.localScale = new Vector3(1, 1, 1);
 
-        tempObject.GetComponent<PowerAttackTarget>().inSidePlacement = value;
-        tempObject.GetComponent<PowerAttackTarget>().Target = c.gameObject;
+        marker.GetComponent<PowerAttackTarget>().inSidePlacement = placement;
+        marker.GetComponent<PowerAttackTarget>().Target = body.gameObject;
         // Each marker overwrites LockedObject, so the last body marked becomes the teleport
         // target.
-        LockedObject = c.gameObject;
+        LockedObject = body.gameObject;
 
     }
 
