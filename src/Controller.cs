@@ -381,8 +381,7 @@ public class Controller : Animal
         float x = float.Parse(parts[0]);
         float y = float.Parse(parts[1]);
         float z = float.Parse(parts[2]);
-        Vector3 rValue = new Vector3(x, y, z);
-        return rValue;
+        return new Vector3(x, y, z);
     }
    
     /// <summary>
@@ -2459,8 +2458,7 @@ public class Controller : Animal
 
         // Picks one of PointA, PointB or PointC evenly. The int overload excludes 3, so the
         // default branch never runs.
-        int Point = Random.Range(0, 3);
-        switch (Point)
+        switch (Random.Range(0, 3))
         {
             case 0:
                 return transform.FindChild("PointA").gameObject;
