@@ -18,11 +18,11 @@ public class InnerMap : MonoBehaviour
 
     public float getMapRadius()
     {
-        Vector3[] worldCorners = new Vector3[4];
-        InnerMapRect.GetLocalCorners(worldCorners);
+        Vector3[] localCorners = new Vector3[4];
+        InnerMapRect.GetLocalCorners(localCorners);
         // Smaller absolute coordinate of the bottom-left local corner; with a centred pivot that
         // is half the shorter side, e.g. 200x160 gives 80.
-        return (Mathf.Abs(worldCorners[0].x) < Mathf.Abs(worldCorners[0].y))
-            ? Mathf.Abs(worldCorners[0].x) : Mathf.Abs(worldCorners[0].y);
+        return (Mathf.Abs(localCorners[0].x) < Mathf.Abs(localCorners[0].y))
+            ? Mathf.Abs(localCorners[0].x) : Mathf.Abs(localCorners[0].y);
     }
 }
