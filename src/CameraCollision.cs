@@ -6,13 +6,13 @@ public class CameraCollision : MonoBehaviour
 	public UnityStandardAssets.Utility.SmoothFollow CameraSmoothFollow;
 	private bool moveCamera;
 
-	private float SetPosition;
+	private float targetDistance;
 
 
 	// Use this for initialization
 	void Start ()
 	{
-		SetPosition = CameraSmoothFollow.distance;
+		targetDistance = CameraSmoothFollow.distance;
 		moveCamera = false;
 	}
 
@@ -20,7 +20,7 @@ public class CameraCollision : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Ground")
 		{
-			SetPosition = 3f;
+			targetDistance = 3f;
 			moveCamera = true;
 			// Movement toward the target stops after 10 seconds even while the ground is still
 			// touched.
@@ -32,7 +32,7 @@ public class CameraCollision : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Ground")
 		{
-			SetPosition = 8f;
+			targetDistance = 8f;
 			moveCamera = true;
 		}
 	}
@@ -49,7 +49,7 @@ public class CameraCollision : MonoBehaviour
 		{
 	        // Closes about deltaTime of the remaining gap per frame: at 60 fps, distance 8 moves
 	        // to about 7.92 toward 3.
-	        CameraSmoothFollow.distance = Mathf.Lerp(CameraSmoothFollow.distance, SetPosition, Time.deltaTime * 1f);
+	        CameraSmoothFollow.distance = Mathf.Lerp(CameraSmoothFollow.distance, targetDistance, Time.deltaTime * 1f);
 		}
 	}
 }
