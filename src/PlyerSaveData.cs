@@ -20,9 +20,9 @@ public class PlyerSaveData : MonoBehaviour {
     public GameObject tutorialAnimals;
 	public string RecordString;
 	
-	private GameObject temp;
+	private GameObject spawnedLeopard;
 	private int count;
-	private Controller tempClass;
+	private Controller spawnedController;
 	private string Name;
 	private string ID;
 	public List<GameObject> Pride;
@@ -41,20 +41,20 @@ public class PlyerSaveData : MonoBehaviour {
 			 
 			Name = Constants.Main_Lion_Names[0];//Only for first  time no code for genders
 			count = PlayerRecord.Count;
-			temp = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopardPlayer"),PlayerStartPosition.position, PlayerStartPosition.rotation);
+			spawnedLeopard = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopardPlayer"),PlayerStartPosition.position, PlayerStartPosition.rotation);
 			// The ID is the name plus 1 to 14, because the int overload of Random.Range excludes
 			// the upper bound.
 			ID = Name + UnityEngine.Random.Range(1,15);
-			temp.GetComponent<Controller>().DataKey = ID;
-			RecordString = ID + "|" + Name + "|M|" + PlayerStartPosition.position + "|" + temp.transform.FindChild("LeopardMesh").GetComponentInChildren<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
+			spawnedLeopard.GetComponent<Controller>().DataKey = ID;
+			RecordString = ID + "|" + Name + "|M|" + PlayerStartPosition.position + "|" + spawnedLeopard.transform.FindChild("LeopardMesh").GetComponentInChildren<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
 			// count is taken before ++, so with an empty table the first entry gets key "1".
 			PlayerRecord.Add((++count).ToString(),RecordString);
 			SaveRecord();
 			
-			tempClass = temp.GetComponent<Controller>();
-			tempClass.Data = RecordString;
-			tempClass.SetData();
-			Camera.main.GetComponent<SmoothFollow>().target = temp.transform.FindChild("FollowTarget").transform;
+			spawnedController = spawnedLeopard.GetComponent<Controller>();
+			spawnedController.Data = RecordString;
+			spawnedController.SetData();
+			Camera.main.GetComponent<SmoothFollow>().target = spawnedLeopard.transform.FindChild("FollowTarget").transform;
 		}
 		else
 			LoadRecord();
@@ -218,39 +218,39 @@ public class PlyerSaveData : MonoBehaviour {
 		for (int i = 0; i < PlayerRecord.Count; i++) 
 		{
 			if(i==0){
-				temp = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopardPlayer"),PlayerStartPosition.position, PlayerStartPosition.rotation);
-				tempClass = temp.GetComponent<Controller>();
-				tempClass.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
-				tempClass.Data = PlayerRecord[(i+1).ToString()].ToString();
-				tempClass.SetData();
-				Camera.main.GetComponent<SmoothFollow>().target =temp.transform.FindChild("FollowTarget").transform;
+				spawnedLeopard = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopardPlayer"),PlayerStartPosition.position, PlayerStartPosition.rotation);
+				spawnedController = spawnedLeopard.GetComponent<Controller>();
+				spawnedController.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
+				spawnedController.Data = PlayerRecord[(i+1).ToString()].ToString();
+				spawnedController.SetData();
+				Camera.main.GetComponent<SmoothFollow>().target =spawnedLeopard.transform.FindChild("FollowTarget").transform;
 			}
 			else {
 				if(PlayerRecord[(i+1).ToString()]== null)continue;
 				if(PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[2] == "M")
 				{
-					temp = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopard_Player_Partner"),new Vector3(0,0,0), Quaternion.identity);
-					tempClass = temp.GetComponent<Controller>();
-					tempClass.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
-					tempClass.Data = PlayerRecord[(i+1).ToString()].ToString();
+					spawnedLeopard = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopard_Player_Partner"),new Vector3(0,0,0), Quaternion.identity);
+					spawnedController = spawnedLeopard.GetComponent<Controller>();
+					spawnedController.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
+					spawnedController.Data = PlayerRecord[(i+1).ToString()].ToString();
 					
-					tempClass.SetData();
+					spawnedController.SetData();
 				}
 				if(PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[2] == "F")
 				{
-					temp = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopard_Player_Partner"),new Vector3(0,0,0), Quaternion.identity);
-					tempClass = temp.GetComponent<Controller>();
-					tempClass.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
-					tempClass.Data = PlayerRecord[(i+1).ToString()].ToString();
+					spawnedLeopard = (GameObject)Instantiate(Resources.Load("Prefabs/SnowLeopard_Player_Partner"),new Vector3(0,0,0), Quaternion.identity);
+					spawnedController = spawnedLeopard.GetComponent<Controller>();
+					spawnedController.DataKey = PlayerRecord[(i+1).ToString()].ToString().Split(new char[]{'|'})[0];
+					spawnedController.Data = PlayerRecord[(i+1).ToString()].ToString();
 					
-					tempClass.SetData();
+					spawnedController.SetData();
 				}
 				
 				// Toggling the agent off and on puts the partner back on the NavMesh after it is
 				// spawned at the origin.
-				temp.gameObject.tag = "PlayerPartner";
-				temp.GetComponent<NavMeshAgent>().enabled = false;
-				temp.GetComponent<NavMeshAgent>().enabled = true;
+				spawnedLeopard.gameObject.tag = "PlayerPartner";
+				spawnedLeopard.GetComponent<NavMeshAgent>().enabled = false;
+				spawnedLeopard.GetComponent<NavMeshAgent>().enabled = true;
 			}
 		}
 		
