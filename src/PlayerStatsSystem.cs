@@ -23,7 +23,7 @@ public class PlayerStatsSystem : MonoBehaviour {
 	public PlayerHealthSystem PlayerStatsHandler;
 
 	public bool isHungry = false;
-	GameObject tempObj;
+	GameObject hudEntry;
 	
 	float ThirstStartTime;
 	float Thirstdelay;
@@ -273,10 +273,10 @@ public class PlayerStatsSystem : MonoBehaviour {
 
 	public void setActivePlayerAtTop()
 	{
-		// tempObj is only set by InstanciatePlayerHud, which must run first.
-		if(this.gameObject.tag == "Player" && tempObj.transform.parent.childCount>1){
-			tempObj.transform.parent.SetSiblingIndex(0);
-			tempObj.transform.SetSiblingIndex(0);
+		// hudEntry is only set by InstanciatePlayerHud, which must run first.
+		if(this.gameObject.tag == "Player" && hudEntry.transform.parent.childCount>1){
+			hudEntry.transform.parent.SetSiblingIndex(0);
+			hudEntry.transform.SetSiblingIndex(0);
 		}
 	}
 
@@ -295,12 +295,12 @@ public class PlayerStatsSystem : MonoBehaviour {
 	
 	void InstanciatePlayerHud(){
 		if(GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea")){
-			if(!isCub)	tempObj = (GameObject)Instantiate(Resources.Load("UIPrefabs/Player1"));
-			if(isCub)	tempObj = (GameObject)Instantiate(Resources.Load("UIPrefabs/Cub"));
-			tempObj.transform.SetParent(GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea").transform);
-			tempObj.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+			if(!isCub)	hudEntry = (GameObject)Instantiate(Resources.Load("UIPrefabs/Player1"));
+			if(isCub)	hudEntry = (GameObject)Instantiate(Resources.Load("UIPrefabs/Cub"));
+			hudEntry.transform.SetParent(GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea").transform);
+			hudEntry.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 			if(!isCub){
-				PlayerStatsHandler = tempObj.GetComponent<PlayerHealthSystem>();
+				PlayerStatsHandler = hudEntry.GetComponent<PlayerHealthSystem>();
 				PlayerStatsHandler.StatsOf = this.gameObject;
 			}
 		}
