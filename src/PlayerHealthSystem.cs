@@ -255,12 +255,12 @@ public class PlayerHealthSystem : MonoBehaviour {
 	}
 	public void OpenPanelAndCloseOtherPanel()
 	{
-		GameObject _temp = gameObject.transform.parent.gameObject;
+		GameObject entriesParent = gameObject.transform.parent.gameObject;
 		// Every sibling must have a PlayerHealthSystem, since its panels are closed before this
 		// one opens.
-		for (int i=0; i<_temp.transform.childCount; i++) {
-				_temp.transform.GetChild(i).GetComponent<PlayerHealthSystem>().CloseButton.SetActive(false);
-				_temp.transform.GetChild(i).GetComponent<PlayerHealthSystem>().StatsPanel.SetActive(false);
+		for (int i=0; i<entriesParent.transform.childCount; i++) {
+				entriesParent.transform.GetChild(i).GetComponent<PlayerHealthSystem>().CloseButton.SetActive(false);
+				entriesParent.transform.GetChild(i).GetComponent<PlayerHealthSystem>().StatsPanel.SetActive(false);
 		}
 		CloseButton.SetActive (true);
 		StatsPanel.SetActive (true);
