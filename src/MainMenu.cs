@@ -262,9 +262,9 @@ public class MainMenu : MonoBehaviour
 	}
 	void setSelectedImage (string name)
 	{
-		foreach (Button MenuButtons in MenuButtons) {
-			if (MenuButtons.name.Contains (name)) {
-				MenuButtons.GetComponent<Image> ().sprite = GetSelectedSpriteByName (name);
+		foreach (Button menuButton in MenuButtons) {
+			if (menuButton.name.Contains (name)) {
+				menuButton.GetComponent<Image> ().sprite = GetSelectedSpriteByName (name);
 				break;
 			}
 		}
@@ -273,9 +273,9 @@ public class MainMenu : MonoBehaviour
     //Get array value and compare with name then return sprite form array 
 	Sprite GetUnSelectedSpriteByName (string name)
 	{
-		foreach (Sprite UnSelected in UnSelected) {
-			if (UnSelected.name.Contains (name)) {
-				return UnSelected;
+		foreach (Sprite sprite in UnSelected) {
+			if (sprite.name.Contains (name)) {
+				return sprite;
 			}
 		}
 		return null;
@@ -283,10 +283,10 @@ public class MainMenu : MonoBehaviour
     //Get array value and compare with name then return sprite form array 
 	Sprite GetSelectedSpriteByName (string name)
 	{
-		foreach (Sprite Selected in Selected) {
-			if (Selected.name.Contains (name)) {
+		foreach (Sprite sprite in Selected) {
+			if (sprite.name.Contains (name)) {
 
-				return Selected;
+				return sprite;
 			}
 		}
 		return null;
@@ -294,8 +294,8 @@ public class MainMenu : MonoBehaviour
 
 	void ResetAll ()
 	{
-		foreach (Button MenuButtons in MenuButtons) {
-			MenuButtons.GetComponent<Image> ().sprite = GetUnSelectedSpriteByName (MenuButtons.name);
+		foreach (Button menuButton in MenuButtons) {
+			menuButton.GetComponent<Image> ().sprite = GetUnSelectedSpriteByName (menuButton.name);
 		}
 
 		Evolove.SetActive (false);
