@@ -11,7 +11,7 @@ public class Clan : MonoBehaviour
 {
     public List<GameObject> ClanMembers = new List<GameObject>();
     public GameObject container;
-    private GameObject[] gameobjects;
+    private GameObject[] partners;
 
     private void OnEnable()
     {
@@ -21,8 +21,8 @@ public class Clan : MonoBehaviour
 
         // FindGameObjectsWithTag returns an empty array rather than null when nothing matches, so
         // this check always passes.
-        gameobjects = GameObject.FindGameObjectsWithTag("PlayerPartner");
-        if (gameobjects != null)
+        partners = GameObject.FindGameObjectsWithTag("PlayerPartner");
+        if (partners != null)
         {
             UpdateItemStatus();
         }
@@ -100,7 +100,7 @@ public class Clan : MonoBehaviour
                         // Cleared first so an entry that is no longer added does not keep a stale
                         // partner reference.
                         ClanMembers[i].GetComponent<ClanMemberInfo>().clanMemberGameObject = null;
-                        GameObject member = Array.Find(gameobjects, partner => partner.GetComponent<Controller>().DataKey == UserPrefs.ClanMemberStat[i].MemberID);
+                        GameObject member = Array.Find(partners, partner => partner.GetComponent<Controller>().DataKey == UserPrefs.ClanMemberStat[i].MemberID);
                         if (UserPrefs.ClanMemberStat[i].isAdded && member)
                         {
                             ClanMembers[i].GetComponent<ClanMemberInfo>().clanMemberGameObject = member;
