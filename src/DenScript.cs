@@ -69,12 +69,12 @@ public class DenScript : MonoBehaviour {
 
     void setDenValues(string value)
     {
-        string[] a = value.Split('|');
-        DenName = a[0];
-        OwnDen = bool.Parse(a[1]);
+        string[] parts = value.Split('|');
+        DenName = parts[0];
+        OwnDen = bool.Parse(parts[1]);
         // float.Parse uses the current culture, so it must match the culture that wrote the
         // number.
-        FoodAmount = float.Parse(a[2]);
+        FoodAmount = float.Parse(parts[2]);
     }
     
     public void DisplayStats()
