@@ -61,9 +61,9 @@ public class InfoMenu : MonoBehaviour
 	{
 		// Finds the button by a substring of its name, so the first button whose name contains the
 		// tab id gets the selected sprite.
-		foreach (Button MenuButtons in MenuButtons) {
-			if (MenuButtons.name.Contains (name)) {
-				MenuButtons.GetComponent<Image> ().sprite = GetSelectedSpriteByName (name);
+		foreach (Button menuButton in MenuButtons) {
+			if (menuButton.name.Contains (name)) {
+				menuButton.GetComponent<Image> ().sprite = GetSelectedSpriteByName (name);
 				break;
 			}
 		}
@@ -76,9 +76,9 @@ public class InfoMenu : MonoBehaviour
 	/// </summary>
 	Sprite GetUnSelectedSpriteByName (string name)
 	{
-		foreach (Sprite UnSelected in UnSelected) {
-			if (UnSelected.name.Contains (name)) {
-				return UnSelected;
+		foreach (Sprite sprite in UnSelected) {
+			if (sprite.name.Contains (name)) {
+				return sprite;
 			}
 		}
 		return null;
@@ -86,10 +86,10 @@ public class InfoMenu : MonoBehaviour
 
 	Sprite GetSelectedSpriteByName (string name)
 	{
-		foreach (Sprite Selected in Selected) {
-			if (Selected.name.Contains (name)) {
+		foreach (Sprite sprite in Selected) {
+			if (sprite.name.Contains (name)) {
 				
-				return Selected;
+				return sprite;
 			}
 		}
 		return null;
@@ -97,8 +97,8 @@ public class InfoMenu : MonoBehaviour
 
 	void ResetAll ()
 	{
-		foreach (Button MenuButtons in MenuButtons) {
-			MenuButtons.GetComponent<Image> ().sprite = GetUnSelectedSpriteByName (MenuButtons.name);
+		foreach (Button menuButton in MenuButtons) {
+			menuButton.GetComponent<Image> ().sprite = GetUnSelectedSpriteByName (menuButton.name);
 		}
 
 		General.SetActive (false);
